@@ -119,7 +119,7 @@ namespace DXFImport
 		/// array must keep 256 entries. Codes 0 and anything at or above the length fall back to
 		/// entry 7.
 		/// </summary>
-		public DXFDataStructure.ColorTable_str[] c_table=new DXFDataStructure.ColorTable_str[]
+		public static DXFDataStructure.ColorTable_str[] c_table=new DXFDataStructure.ColorTable_str[]
 		{new DXFDataStructure.ColorTable_str(0,0,0,0,0),
 		new DXFDataStructure.ColorTable_str(255,0,0,1,0),
 		new DXFDataStructure.ColorTable_str(255,255,0,2,0),

@@ -1,8 +1,5 @@
 using System;
 using System.Drawing;
-using DXFImport.Model.Entities;
-using DXFImport.Model.Tables;
-using DXFImport.Model.Enum;
 
 namespace DXFImport
 {

@@ -81,6 +81,9 @@ namespace DXFImport
 							case states.INHEADER://当前正处于变量节段
 								curHeaderNode.Data.strName = buffer;//标志字符串
 								break;
+							case states.INTABLES://a table that is not read still gets its name
+								tablescur.strTablename = buffer;
+								break;
 							case states.INBLOCK:
 								curElement.Data.Block.strBlockName = buffer;//标志字符串
 								break;

@@ -180,7 +180,7 @@ namespace DXFImport
 				// throws here.
 				curElement = (DXFDataStructure.DXFElement)listBlockElementsNodes[0];
 				sBlockName = curElement.Data.Block.strBlockName;
-				if(IsValidDrawingBlock(sBlockName))
+				if(imgPrvw.IsValidDrawingBlock(sBlockName))
 				{
 					iCount = iCount +1;
 				}
@@ -1628,7 +1628,7 @@ namespace DXFImport
 			dXsizeFactor = curElement.Data.Insert.dXSizeFactor;
 			dYsizeFactor = curElement.Data.Insert.dYSizeFactor;
 			strBlockName = curElement.Data.Insert.strBlockName;
-			if(!IsValidDrawingBlock(strBlockName)) return iRetCode;
+			if(!imgPrvw.IsValidDrawingBlock(strBlockName)) return iRetCode;
 			int absindex = 0;
 			int index = 0;
 			// Blocks are found by the name on their first element, the block header. A missing
@@ -1697,7 +1697,7 @@ namespace DXFImport
 			dYsizeFactor = curElement.Data.Insert.dYSizeFactor;
 			strBlockName = curElement.Data.Insert.strBlockName;
 			//BLOCKNAME
-			if(!IsValidDrawingBlock(strBlockName)) return iRetCode;
+			if(!imgPrvw.IsValidDrawingBlock(strBlockName)) return iRetCode;
 			// A non-zero element colour overrides the colour passed in. The preview draws the
 			// block at scale 1 and takes its block and table lists from this parser.
 			if(curElement.iColorNumber != 0) rgbcol = curElement.iRgbColorNumber;
