@@ -6,6 +6,8 @@ using System.Linq;
 using DXFImport;
 using Xunit;
 
+// The parser and the previews share static state (drawing size, layer colours), so these tests run one at a time.
+[Collection("DXF")]
 public class DXFParserTests
 {
     public static string Data(string name)

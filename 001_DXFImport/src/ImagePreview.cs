@@ -533,7 +533,7 @@ namespace DXFImport
 		public void SaveImagesinJPEG(string fullfilename, string blockname)
 		{
 
-			int ret				=	fullfilename.LastIndexOf(@"\");
+			int ret				=	fullfilename.LastIndexOf(Path.DirectorySeparatorChar);
 			strFullfilename		=	fullfilename;
 			string filename		=	fullfilename.Remove(0,ret+1);
 			ret					=	filename.LastIndexOf(".");
@@ -582,7 +582,7 @@ namespace DXFImport
 		public void SaveOrignalImage(string fullfilename, string sLocation, string strOutPutImageName)
 		{
 		
-			int ret				=	fullfilename.LastIndexOf(@"\");
+			int ret				=	fullfilename.LastIndexOf(Path.DirectorySeparatorChar);
 			string filename		=	fullfilename.Remove(0,ret+1);
 			ret					=	filename.LastIndexOf(".");
 			if(ret!=-1)
@@ -603,14 +603,14 @@ namespace DXFImport
 			}
 			// The image is first saved under a name ending in "_" and then copied to the final
 			// name, which has to be deleted beforehand because File.Copy does not overwrite.
-			if( File.Exists(sLocation + @"\" + strOutPutImageName + ".jpg"))
+			if( File.Exists(sLocation + Path.DirectorySeparatorChar + strOutPutImageName + ".jpg"))
 			{
-				File.Delete (sLocation + @"\" + strOutPutImageName + ".jpg");
+				File.Delete (sLocation + Path.DirectorySeparatorChar + strOutPutImageName + ".jpg");
 			}
-			sOriginalFilename = sLocation + @"\" + strOutPutImageName + @"_.jpg";
+			sOriginalFilename = sLocation + Path.DirectorySeparatorChar + strOutPutImageName + @"_.jpg";
 			currbmpImgObject.Save(sOriginalFilename);
 
-			File.Copy(sOriginalFilename,sLocation + @"\" + strOutPutImageName + ".jpg");
+			File.Copy(sOriginalFilename,sLocation + Path.DirectorySeparatorChar + strOutPutImageName + ".jpg");
 			if( File.Exists(sOriginalFilename))
 			{
 				File.Delete (sOriginalFilename);
@@ -618,7 +618,7 @@ namespace DXFImport
 			
 			// The thumbnail is a tenth of each side plus 50. An 800x600 image gives a 130x110
 			// thumbnail.
-			currbmpImgObject.GetThumbnailImage(currbmpImgObject.Width/10 + 50,currbmpImgObject.Height/10 + 50,new Image.GetThumbnailImageAbort( tnCallbackMethod ), new IntPtr( )).Save(sLocation + @"\" + strOutPutImageName + "_BV.jpg");
+			currbmpImgObject.GetThumbnailImage(currbmpImgObject.Width/10 + 50,currbmpImgObject.Height/10 + 50,new Image.GetThumbnailImageAbort( tnCallbackMethod ), new IntPtr( )).Save(sLocation + Path.DirectorySeparatorChar + strOutPutImageName + "_BV.jpg");
 			graphicsObject.Dispose();
 			currbmpImgObject.Dispose();
 
@@ -699,7 +699,7 @@ namespace DXFImport
 
 		public void SaveAndSerializeGraphicsPath(string fullfilename)
 		{
-			int ret				=	fullfilename.LastIndexOf(@"\");
+			int ret				=	fullfilename.LastIndexOf(Path.DirectorySeparatorChar);
 			strFullfilename		=	fullfilename;
 			string filename		=	fullfilename.Remove(0,ret+1);
 			ret					=	filename.LastIndexOf(".");
@@ -726,7 +726,8 @@ namespace DXFImport
 				graphicsPathObjectData.pathTypes		=	info.graphicsPathObject.PathTypes;
 				// The data file path is the temp directory, the bare file name and the layer, for
 				// example "TEMP\plan-WALL". SerializeNow adds ".dat".
-				info.strPathDataFileName=strTempJpgImgDir +@"\" + filename + "-" +info.strLayername;
+				info.strPathDataFileName=strTempJpgImgDir +Path.DirectorySeparatorChar + filename + "-" +info.strLayername;
+				SerializeNow(info.strPathDataFileName, graphicsPathObjectData);
 				info.graphicsPathObject	=	null;			
 				GraphicsObjectList.Insert(i,info);
 				GraphicsObjectList.RemoveAt(i+1);
