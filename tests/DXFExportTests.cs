@@ -47,6 +47,9 @@ public class DXFExportTests
         Assert.Equal(Blue, Pixel(image, 201, 40));      // LINE on DOORS at x = 100 (its own colour is green)
         Assert.Equal(Blue, Pixel(image, 321, 41));      // the DOOR block inserted at (150, 70), scale 2
         Assert.Equal(Red, Pixel(image, 301, 160));      // MLINE element, offset 0.5 along its miter
+        Assert.Equal(Red, Pixel(image, 61, 111));       // top of the ARC about (30, 40), radius 5
+        Assert.Equal(Blue, Pixel(image, 331, 191));     // SOLID edge along y = 5
+        Assert.Equal(Red, Pixel(image, 371, 141));      // 3DFACE edge along y = 30
         Assert.Equal(0, Color.FromArgb(Pixel(image, 200, 180)).A);   // nothing drawn there
     }
 

@@ -170,7 +170,8 @@ public class DXFParserTests
         Assert.Equal(2, parser.nonSupportedElements["HATCH"]);
         Assert.Equal(1, parser.nonSupportedElements["SPLINE"]);
         DXFDataStructure.DXFElement[] entities = Elements(parser.listElementNodes);
-        Assert.Equal(new[] { "LINE", "LINE", "INSERT", "INSERT", "POLYLINE", "LWPOLYLINE", "MTEXT", "TEXT", "MLINE", "CIRCLE" },
+        Assert.Equal(new[] { "LINE", "LINE", "INSERT", "INSERT", "POLYLINE", "LWPOLYLINE", "MTEXT", "TEXT", "MLINE", "CIRCLE",
+            "ARC", "ELLIPSE", "POINT", "TRACE", "SOLID", "3DFACE" },
             entities.Select(e => e.strElemName));
         // the skipped groups (colours, points, layers) reached none of the elements before them
         Assert.Equal(3, entities[1].iColorNumber);
