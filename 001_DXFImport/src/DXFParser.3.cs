@@ -554,15 +554,26 @@ namespace DXFImport
 		private void Append_Vertex_In_Polyline()
 		{
 			ArrayList list = curElement.Data.Polyline.VertexList;
-			DXFDataStructure.Coordinate last = list.Count > 0 ? ((DXFDataStructure.Vertex)list[list.Count - 1]).Location : new DXFDataStructure.Coordinate();
-			if(list.Count > 0 && last.dxValue == curVertex.Location.dxValue && last.dyValue == curVertex.Location.dyValue)
-				list[list.Count - 1] = curVertex;
+			int last = list.Count - 1;
+			if(last >= 0 && ((DXFDataStructure.Vertex)list[last]).Location.dxValue == curVertex.Location.dxValue
+				&& ((DXFDataStructure.Vertex)list[last]).Location.dyValue == curVertex.Location.dyValue)
+				list[last] = curVertex;
 			else
 			{
 				// a new vertex: a bulge of the one before does not carry over
 				curVertex.dAusbuchtung = 0;
 				list.Add(curVertex);
 			}
+		}
+
+		// Starts a vertex with the defaults of an element.
+		private void New_Vertex()
+		{
+			curVertex = new DXFDataStructure.Vertex();
+			curVertex.strElemname = "VERTEX";
+			curVertex.strLineTypeName = "BYLAYER";
+			curVertex.iColorNumber = COLORLAYER;
+			curVertex.bColorByLayer = true;
 		}
 
 		/// <summary>
@@ -585,11 +596,7 @@ namespace DXFImport
 				if(status == states.INBVERTEX || status == states.INEVERTEX)
 					Append_Vertex_In_Polyline();
 				status = bInBlock ? states.INBVERTEX : states.INEVERTEX;
-				curVertex = new DXFDataStructure.Vertex();
-				curVertex.strElemname = buffer;
-				curVertex.strLineTypeName = "BYLAYER";
-				curVertex.iColorNumber = COLORLAYER;
-				curVertex.bColorByLayer = true;
+				New_Vertex();
 			}
 			else
 			{
@@ -996,11 +1003,7 @@ namespace DXFImport
 			if(ret != -1)
 			{
 				tempelement.Data.Polyline.VertexList = new ArrayList();
-				curVertex = new DXFDataStructure.Vertex();
-				curVertex.strElemname = "VERTEX";
-				curVertex.strLineTypeName = "BYLAYER";
-				curVertex.iColorNumber = COLORLAYER;
-				curVertex.bColorByLayer = true;
+				New_Vertex();
 			}
 			return ret;
 		}
