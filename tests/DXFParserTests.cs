@@ -15,7 +15,17 @@ public class DXFParserTests
         return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
     }
 
-    static DXFParser Parse(string path, int expected)
+    // plan.dxf with these lines added to the DOOR block, whose base point is (10, 10)
+    public static string WithInDoorBlock(params string[] extra)
+    {
+        string[] lines = File.ReadAllLines(Data("plan.dxf"));
+        int end = Array.IndexOf(lines, "ENDBLK") - 1;
+        string file = Path.GetTempFileName();
+        File.WriteAllLines(file, lines.Take(end).Concat(extra).Concat(lines.Skip(end)));
+        return file;
+    }
+
+    internal static DXFParser Parse(string path, int expected)
     {
         DXFParser parser = new DXFParser();
         using (FileStream stream = File.OpenRead(path))
@@ -51,6 +61,24 @@ public class DXFParserTests
         Assert.Equal(1, header[3].Data.iIntValue);
         Assert.Equal(100, DXFDataStructure.oDXFSize.iDXFHeight);
         Assert.Equal(200, DXFDataStructure.oDXFSize.iDXFWidth);
+    }
+
+    [Fact]
+    public void NumbersReadTheSameUnderACommaCulture()
+    {
+        System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            DXFParser parser = Parse(Data("plan.dxf"), 1);
+            DXFDataStructure.HeaderNode extmax = (DXFDataStructure.HeaderNode)parser.listHeaderNodes[2];
+            Assert.Equal(200.0, extmax.Data.Coordinates.dxValue);
+            Assert.Equal(0.5, Elements(parser.listElementNodes).Single(e => e.strElemName == "ELLIPSE").Data.Ellipse.dRatioMinorToMajor);
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
     }
 
     [Fact]
@@ -108,6 +136,27 @@ public class DXFParserTests
         Assert.Equal("FRAME", inserts[1].Data.Insert.strBlockName);
         Assert.Equal(1.0, inserts[1].Data.Insert.dYSizeFactor);
         Assert.Empty(inserts[1].Data.Insert.Attriblist);
+    }
+
+    [Fact]
+    public void BlockDirectionsAreNotShiftedByTheBasePoint()
+    {
+        // the drawing's own ELLIPSE and MLINE, copied into the DOOR block (base point (10, 10))
+        string[] lines = File.ReadAllLines(Data("plan.dxf"));
+        Func<string, string[]> entity = name =>
+        {
+            int start = Array.IndexOf(lines, name) - 1;
+            return lines.Skip(start).Take(Array.IndexOf(lines, "  0", start + 2) - start).ToArray();
+        };
+        DXFParser parser = Parse(WithInDoorBlock(entity("ELLIPSE").Concat(entity("MLINE")).ToArray()), 1);
+        DXFDataStructure.DXFElement[] door = Elements(((DXFDataStructure.BlockNode)parser.listBlockNodes[0]).ElementNodeList);
+        DXFDataStructure.DXFElement ellipse = door.Single(e => e.strElemName == "ELLIPSE");
+        Assert.Equal(50.0, ellipse.Data.Ellipse.Center.dxValue);
+        Assert.Equal(new[] { 10.0, 0.0 }, new[] { ellipse.Data.Ellipse.MajorAxisEndPoint.dxValue, ellipse.Data.Ellipse.MajorAxisEndPoint.dyValue });
+        DXFDataStructure.MultiLineVertex vertex = (DXFDataStructure.MultiLineVertex)door.Single(e => e.strElemName == "MLINE").Data.MLine.MultiLineVertexList[0];
+        Assert.Equal(110.0, vertex.Vertex.dxValue);
+        Assert.Equal(new[] { 1.0, 0.0 }, new[] { vertex.EdgeDirectionVector.dxValue, vertex.EdgeDirectionVector.dyValue });
+        Assert.Equal(new[] { 0.0, 1.0 }, new[] { vertex.MiterDirectionVector.dxValue, vertex.MiterDirectionVector.dyValue });
     }
 
     [Fact]

@@ -19,11 +19,11 @@ namespace DXFImport
             int retValue = 0;
             try
             {
-                // Parsing follows the current culture's number format. Any failure, including
+                // DXF numbers always use a decimal point, whatever the culture. Any failure, including
                 // null, empty or out-of-range text, is caught and turns into -1 before anything is
                 // stored, so a bad line never changes the header, the element, a vertex or a table
                 // entry.
-                typeValue = double.Parse(buffer);
+                typeValue = double.Parse(buffer, System.Globalization.CultureInfo.InvariantCulture);
             }
             catch (Exception err)
             {
@@ -202,10 +202,9 @@ namespace DXFImport
                       switch (status)
                       {
                           case states.INBELLIPSE:
-                              // The major-axis endpoint is shifted by the base point like a
-                              // position, even though it is stored in the same structure as a
-                              // point.
-                              curElement.Data.Ellipse.MajorAxisEndPoint.dxValue = (typeValue - curBlockBaseX);
+                              // The major-axis endpoint is relative to the centre, so unlike a
+                              // position it is not shifted by the base point.
+                              curElement.Data.Ellipse.MajorAxisEndPoint.dxValue = typeValue;
                               break;
                           case states.INEELLIPSE:
                               curElement.Data.Ellipse.MajorAxisEndPoint.dxValue = typeValue;
@@ -312,11 +311,9 @@ namespace DXFImport
                               curElement.Data.Solid.ThirdEdge.dxValue = typeValue - curBlockBaseX;
                               break;
                           case states.INBMLINE:
-                              // Inside a block the mline edge direction vector also has the base
-                              // point subtracted. The same happens for the miter direction
-                              // (13/23/33), so block-relative mline vectors differ from the
-                              // unshifted vectors outside blocks.
-                              curMlineVertex.EdgeDirectionVector.dxValue = typeValue - curBlockBaseX;
+                              // The mline edge direction vector, like the miter direction
+                              // (13/23/33), is a direction, so the base point is not subtracted.
+                              curMlineVertex.EdgeDirectionVector.dxValue = typeValue;
                               break;
                           case states.INEMLINE:
                               curMlineVertex.EdgeDirectionVector.dxValue = typeValue;
@@ -360,7 +357,7 @@ namespace DXFImport
                               curElement.Data.Solid.FourthEdge.dxValue = typeValue - curBlockBaseX;
                               break;
                           case states.INBMLINE:
-                              curMlineVertex.MiterDirectionVector.dxValue = typeValue - curBlockBaseX;
+                              curMlineVertex.MiterDirectionVector.dxValue = typeValue;
                               break;
                           case states.INEMLINE:
                               curMlineVertex.MiterDirectionVector.dxValue = typeValue;
@@ -586,7 +583,7 @@ namespace DXFImport
                       switch (status)
                       {
                           case states.INBELLIPSE:
-                              curElement.Data.Ellipse.MajorAxisEndPoint.dyValue = (typeValue - curBlockBaseY);
+                              curElement.Data.Ellipse.MajorAxisEndPoint.dyValue = typeValue;
                               break;
                           case states.INEELLIPSE:
                               curElement.Data.Ellipse.MajorAxisEndPoint.dyValue = typeValue;
@@ -681,7 +678,7 @@ namespace DXFImport
                               curElement.Data.Solid.ThirdEdge.dyValue = typeValue - curBlockBaseY;
                               break;
                           case states.INBMLINE:
-                              curMlineVertex.EdgeDirectionVector.dyValue = typeValue - curBlockBaseY;
+                              curMlineVertex.EdgeDirectionVector.dyValue = typeValue;
                               break;
                           case states.INEMLINE:
                               curMlineVertex.EdgeDirectionVector.dyValue = typeValue;
@@ -724,7 +721,7 @@ namespace DXFImport
                               curElement.Data.Solid.FourthEdge.dyValue = typeValue - curBlockBaseY;
                               break;
                           case states.INBMLINE:
-                              curMlineVertex.MiterDirectionVector.dyValue = typeValue - curBlockBaseY;
+                              curMlineVertex.MiterDirectionVector.dyValue = typeValue;
                               break;
                           case states.INEMLINE:
                               curMlineVertex.MiterDirectionVector.dyValue = typeValue;
@@ -925,7 +922,7 @@ namespace DXFImport
                       switch (status)
                       {
                           case states.INBELLIPSE:
-                              curElement.Data.Ellipse.MajorAxisEndPoint.dZvalue = (typeValue - curBlockBaseZ);
+                              curElement.Data.Ellipse.MajorAxisEndPoint.dZvalue = typeValue;
                               break;
                           case states.INEELLIPSE:
                               curElement.Data.Ellipse.MajorAxisEndPoint.dZvalue = typeValue;
@@ -1015,7 +1012,7 @@ namespace DXFImport
                               curElement.Data.Solid.ThirdEdge.dZvalue = typeValue - curBlockBaseZ;
                               break;
                           case states.INBMLINE:
-                              curMlineVertex.EdgeDirectionVector.dZvalue = typeValue - curBlockBaseZ;
+                              curMlineVertex.EdgeDirectionVector.dZvalue = typeValue;
                               break;
                           case states.INEMLINE:
                               curMlineVertex.EdgeDirectionVector.dZvalue = typeValue;
@@ -1047,7 +1044,7 @@ namespace DXFImport
                       switch (status)
                       {
                           case states.INBMLINE:
-                              curMlineVertex.MiterDirectionVector.dZvalue = typeValue - curBlockBaseZ;
+                              curMlineVertex.MiterDirectionVector.dZvalue = typeValue;
                               break;
                           case states.INBTRACE:
                               curElement.Data.Trace.FourthEdge.dZvalue = typeValue - curBlockBaseZ;

@@ -433,9 +433,7 @@ namespace DXFImport
 							break;
 						case states.INBVERTEX:
 						case states.INEVERTEX:
-							// In vertex states the code 8 string is stored in the line type field,
-							// not the layer.
-							curVertex.strLineTypeName = buffer;							
+							curVertex.strLayername = buffer;							
 							break;
 						case states.INBATTRIB://属性段
 						case states.INEATTRIB:
