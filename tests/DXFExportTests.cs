@@ -62,6 +62,9 @@ public class DXFExportTests
         string image = Path.Combine(folder, "doors.jpg");
         Assert.Equal(Blue, Pixel(image, 201, 40));
         Assert.Equal(0, Color.FromArgb(Pixel(image, 100, 101)).A);
+        // the same generator without a list draws every layer again
+        Assert.True(generator.StartExport(DXFParserTests.Data("plan.dxf"), folder, "all", 400, 200));
+        Assert.Equal(Red, Pixel(Path.Combine(folder, "all.jpg"), 100, 101));
     }
 
     [Fact]

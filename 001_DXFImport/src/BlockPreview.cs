@@ -349,7 +349,7 @@ namespace DXFImport
 		new DXFDataStructure.ColorTable_str(127,0,95,226,0),
 		new DXFDataStructure.ColorTable_str(127,63,111,227,0),
 		new DXFDataStructure.ColorTable_str(76,0,57,228,0),
-		new DXFDataStructure.ColorTable_str(76,38,76,229,0),
+		new DXFDataStructure.ColorTable_str(76,38,66,229,0),
 		new DXFDataStructure.ColorTable_str(255,0,127,230,0),
 		new DXFDataStructure.ColorTable_str(255,127,191,231,0),
 		new DXFDataStructure.ColorTable_str(204,0,102,232,0),
@@ -748,8 +748,7 @@ namespace DXFImport
 			PointF[] pointsCtr = new PointF[2];
 			pointsCtr[0].X =(float) curElement.Data.Circle.Center.dxValue;
 			pointsCtr[0].Y = (float)curElement.Data.Circle.Center.dyValue;
-			// The radius is stored as a second point so it goes through the same transform as the
-			// centre. Only the centre is used for drawing.
+			// The radius is stored as a second point. Only the centre is used for drawing.
 			pointsCtr[1].X = (float)curElement.Data.Circle.dRadius;
 			pointsCtr[1].Y = (float)curElement.Data.Circle.dRadius;
 
@@ -765,13 +764,13 @@ namespace DXFImport
 			DrawCircle(layername,((float)pointsCtr[0].X) + iOffSetX, ((float)pointsCtr[0].Y) + iOffSetY,(float)(curElement.Data.Circle.dRadius * (float)Math.Abs(curBlockMatrix.dScalingFactorX)), lClr);
 
 			// block dimensions
-			curBlockMatrix.matBlock.TransformPoints(pointsCtr1);
-			// The extents box is the transformed centre plus and minus the transformed second
-			// point.
+			// The extents box is the centre plus and minus the radius, transformed corner by
+			// corner, as for the ellipse.
 			pointsBoundCircle[0].X = pointsCtr1[0].X + pointsCtr1[1].X;
 			pointsBoundCircle[0].Y = pointsCtr1[0].Y + pointsCtr1[1].Y;
 			pointsBoundCircle[1].X = pointsCtr1[0].X - pointsCtr1[1].X;
 			pointsBoundCircle[1].Y = pointsCtr1[0].Y - pointsCtr1[1].Y;
+			curBlockMatrix.matBlock.TransformPoints(pointsBoundCircle);
 
 			// calculation of block dimentions for inserts only
 			if(lInBlock > 0)
@@ -1093,7 +1092,9 @@ namespace DXFImport
 				elementscolor=curElement.iRgbColorNumber;
 			fttxt = curElement.Data.Attdef.strDefaultvalue;
 			// listAttribs is replaced by MakeSymbol whenever an insert carries attributes, so this
-			// branch only applies to definitions drawn under such an insert.
+			// branch only applies to definitions drawn under such an insert, and only when one of
+			// its attributes has this definition's tag.
+			curAttrib = null;
 			if(listAttribs.Count != 0)
 			{
 
@@ -1105,7 +1106,9 @@ namespace DXFImport
 						break;
 					}
 				}
-
+			}
+			if(curAttrib != null)
+			{
 				txtstyle = curAttrib.strTextStyle;
 				GetStyleAttribute(ref ftextwidth, ref ftextslant, ref iOrientationFlag, ref fontset, txtstyle);
 				ftextangle = curAttrib.dRotationAngle;
@@ -1437,10 +1440,10 @@ namespace DXFImport
 							case "h":
                                 string buf = fttxt.Substring(i);
 
-                                // Reads the number before the "x", so "\H2x;" gives 2. It then
-                                // skips to the closing ';'. The number is parsed with the current
-                                // culture.
-                                hscal_factor = (float)double.Parse(buf.Substring(0, buf.IndexOf("x")));
+                                // Reads the number before the ';' without its "x", so "\H2x;" and
+                                // "\H2;" give 2. It then skips to the closing ';'. The number has
+                                // a decimal point whatever the culture.
+                                hscal_factor = (float)double.Parse(buf.Substring(0, buf.IndexOf(";")).Replace("x", ""), System.Globalization.CultureInfo.InvariantCulture);
 								fheight = true;
                                 while (ch1[0] != ';')
                                     ch1 = fttxt.Substring(i++, 1);
@@ -1490,7 +1493,7 @@ namespace DXFImport
                                                 case "c":
                                                 case "C":
                                                     string buf1 = fttxt.Substring(i);
-                                                    tempcolor = int.Parse(buf1.Substring(0, buf1.IndexOf(";")));
+                                                    tempcolor = int.Parse(buf1.Substring(0, buf1.IndexOfAny(new char[] { ';', '|' })));
                                                     if (tempcolor <= 0 || tempcolor >= c_table.Length)
                                                         tempcolor = 7;
                                                     while (ch1 != ";")
@@ -1728,6 +1731,12 @@ namespace DXFImport
                         pointsFirst[0].Y = (float)t.Location.dyValue;
                         pointsFirst[1].X = (float)curVertex2.Location.dxValue;
                         pointsFirst[1].Y = (float)curVertex2.Location.dyValue;
+                        // The arc lies within half the chord, times the bulge when that is over
+                        // 1, of the chord's middle; that square is what the extents take.
+                        points2First[0].X = (pointsFirst[0].X + pointsFirst[1].X) / 2;
+                        points2First[0].Y = (pointsFirst[0].Y + pointsFirst[1].Y) / 2;
+                        points2First[1].X = (float)(Math.Max(1, Math.Abs(curVertex.dAusbuchtung)) * Math.Sqrt(Math.Pow(pointsFirst[1].X - points2First[0].X, 2) + Math.Pow(pointsFirst[1].Y - points2First[0].Y, 2)));
+                        points2First[1].Y = points2First[1].X;
 
                         curBlockMatrix.matDrawing.TransformPoints(pointsFirst);
 
@@ -1955,7 +1964,7 @@ namespace DXFImport
 				int counter = 0;
 				for (counter = 0; counter < curElement.Data.MLine.iVerticesCount; counter++)
 				{
-                    PointF[] pointsbound2 = new PointF[1];
+                    PointF[] pointsbound2 = new PointF[lineCount];
                     PointF[] pointsbound = new PointF[1];
 
 					// reading each vertex
@@ -1973,8 +1982,8 @@ namespace DXFImport
                         currenty = (float)((pasty + (miterDirectionVector.dyValue * curMlineElement.dParameter[0] + curMlineElement.dParameter[1])) * yScale);
                         pointsbound[0].X = (float)currentx;
                         pointsbound[0].Y = (float)currenty;
-                        pointsbound2[0].X = (float)currentx;
-                        pointsbound2[0].Y = (float)currenty;
+                        pointsbound2[noi].X = (float)currentx;
+                        pointsbound2[noi].Y = (float)currenty;
                         curBlockMatrix.matDrawing.TransformPoints(pointsbound);
 
                         PointsArray_x[noi].Add(pointsbound[0].X + iOffSetX);
@@ -2077,10 +2086,6 @@ namespace DXFImport
 								result= true;
 								break;
 							}
-						}
-						else
-						{
-							k++;
 						}
 					}
 					break;
@@ -2219,6 +2224,7 @@ namespace DXFImport
 			// Restored before every return, because nested drawing moves curElement through the
 			// block's elements.
 			DXFDataStructure.DXFElement telement = curElement; // temporarily stores the current drawing element
+			ArrayList parentAttribs = listAttribs; // restored with curElement
 			// to get the attributes
 			cx = (float)curElement.Data.Insert.InputPoint.dxValue;
 			cy = (float)curElement.Data.Insert.InputPoint.dyValue;
@@ -2283,10 +2289,15 @@ namespace DXFImport
 			// to get the block element nodes of inserted block
 			DXFDataStructure.BlockNode curBlockNode;
 			curBlockNode = curBlock;
-			// Unknown block: curElement is restored and -1 is returned.
+			// Unknown block: curElement, the attributes, the rotation and the scaling factors are
+			// restored and -1 is returned.
 			if(lint == listBlockNodes.Count)
 			{
 				curElement = telement;
+				listAttribs = parentAttribs;
+				curBlockMatrix.dAngleOfRotation -= rot;
+				curBlockMatrix.dScalingFactorX /= xScaleOld;
+				curBlockMatrix.dScalingFactorY /= yScaleOld;
 				return - 1;
 			}
 			else
@@ -2313,10 +2324,12 @@ namespace DXFImport
 						{
 							// With the default prepend order, points are rotated first, then
 							// scaled, then translated to the insertion point. A negative X scale
-							// uses 360 − rot so the mirrored rotation turns the right way.
+							// uses 360 − rot so the mirrored rotation turns the right way; rot
+							// keeps that angle for the extents matrix and for undoing both.
 							curBlockMatrix.matDrawing.Translate((float)cx, (float)cy);
 							curBlockMatrix.matDrawing.Scale((float)xScaleTotal, (float)yScaleTotal);
 							curBlockMatrix.matDrawing.Rotate((float)360.0 - rot);
+							rot = 360 - rot;
 						}
 						else
 						{
@@ -2342,8 +2355,7 @@ namespace DXFImport
 							{
 								curBlockMatrix.matBlock.Translate((float)cx, (float)cy);
 								curBlockMatrix.matBlock.Scale((float)xScaleTotal, (float)yScaleTotal);
-								curBlockMatrix.matBlock.Rotate((float)360.0 - rot);
-								rot = 360 - rot;
+								curBlockMatrix.matBlock.Rotate(rot);
 							}
 							else
 							{
@@ -2406,14 +2418,18 @@ namespace DXFImport
 					curBlockMatrix.matDrawing.Scale((float)(1 / xScaleTotal), (float)(1 / yScaleTotal));
 					curBlockMatrix.matDrawing.Translate((float)-cx, (float)-cy);
 
-					// block dimensions
-					curBlockMatrix.matBlock.Rotate(-rot);
-					curBlockMatrix.matBlock.Scale((float)(1 / xScaleTotal), (float)(1 / yScaleTotal));
-					curBlockMatrix.matBlock.Translate((float)-cx, (float)-cy);
+					// block dimensions, extended for nested inserts only
+					if(lInBlock > 0)
+					{
+						curBlockMatrix.matBlock.Rotate(-rot);
+						curBlockMatrix.matBlock.Scale((float)(1 / xScaleTotal), (float)(1 / yScaleTotal));
+						curBlockMatrix.matBlock.Translate((float)-cx, (float)-cy);
+					}
 
 					curBlockMatrix.dScalingFactorX /= xScaleTotal;
 					curBlockMatrix.dScalingFactorY /= yScaleTotal;
-					curBlockMatrix.dAngleOfRotation -= rot;
+					// the angle added at the start, before any mirroring
+					curBlockMatrix.dAngleOfRotation -= (float)curElement.Data.Insert.dTurnAngle;
 
 					// attribs
 					PointF[] PointsSection = new PointF[2];
@@ -2474,6 +2490,7 @@ namespace DXFImport
 				}
 			}
 			// end block not found	
+			listAttribs = parentAttribs;
 			return result;
 		} // end symbol
 
@@ -2488,7 +2505,7 @@ namespace DXFImport
 		/// and copies its settings into the ref parameters. When there is no STYLE table or no
 		/// matching entry, the parameters are left unchanged. Always returns 0.
 		/// </summary>
-		public int GetStyleAttribute(ref double textslant, ref double textwidth, ref int direction, ref string fontset, string textstyle)
+		public int GetStyleAttribute(ref double textwidth, ref double textslant, ref int direction, ref string fontset, string textstyle)
 		{
 			bool status=false;
 			for(int i = 0; i < listTableNodes.Count; i++)

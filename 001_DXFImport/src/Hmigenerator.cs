@@ -194,6 +194,7 @@ namespace DXFImport
 		public bool StartExport(string strFileName, string sLocation , string strOutPutImageName, int Width , int Height)
 		{
 			bool bRetVal = true;
+			this.sLayers = null;
 			this.sLocation = sLocation;
 			m_strOutPutImageName = strOutPutImageName;
 			DXFDataStructure.oDXFSize.iDXFHeight=0;
@@ -203,8 +204,14 @@ namespace DXFImport
 			htLayer = new Hashtable();	
 			dxf_fp = new System.IO.FileStream(strFileName,FileMode.Open,FileAccess.Read,FileShare.Read);
 			// Height and width are handed to Parser in that order.
-			if (Generator()==-1)	bRetVal=false;
-			dxf_fp.Close();
+			try
+			{
+				if (Generator()==-1)	bRetVal=false;
+			}
+			finally
+			{
+				dxf_fp.Close();
+			}
 			return bRetVal;
 		}		
 		/// <summary>
@@ -222,8 +229,14 @@ namespace DXFImport
 			iCustomWidth = Width;
 			htLayer = new Hashtable();	
 			dxf_fp = new System.IO.FileStream(strFileName,FileMode.Open,FileAccess.Read,FileShare.Read);
-			if (Generator()==-1)	bRetVal=false;
-			dxf_fp.Close();
+			try
+			{
+				if (Generator()==-1)	bRetVal=false;
+			}
+			finally
+			{
+				dxf_fp.Close();
+			}
 			return bRetVal;
 		}		
 		public int Generator()
@@ -997,7 +1010,7 @@ namespace DXFImport
 									controlcodevalue = strTextString.Substring(icount);
 									strFactor = controlcodevalue.Substring(0,controlcodevalue.IndexOf(";"));
 									strFactor = strFactor.Replace("x","");
-									fHeightFactor = (float)Double.Parse(strFactor);
+									fHeightFactor = (float)Double.Parse(strFactor, System.Globalization.CultureInfo.InvariantCulture);
 									bHeightChanged = true;
 									while(parashap != ";")
 										parashap = strTextString.Substring(icount++,1);
@@ -1047,7 +1060,7 @@ namespace DXFImport
 														controlcodevalue = strTextString.Substring(icount);
 														try
 														{
-															iColorIndex = int.Parse(controlcodevalue.Substring(0, controlcodevalue.IndexOf(";")));
+															iColorIndex = int.Parse(controlcodevalue.Substring(0, controlcodevalue.IndexOfAny(new char[] { ';', '|' })));
 															if (iColorIndex == 0) iColorIndex = 7;
 															while (parashap != ";")
 																parashap = strTextString.Substring(icount++, 1);
@@ -1743,7 +1756,7 @@ namespace DXFImport
 			}
 			return iRetCode;
 		}
-		public int GetStyleAttribute(ref double textslant,ref double textwidth, ref int direction, ref string fontset, string textstyle)
+		public int GetStyleAttribute(ref double textwidth,ref double textslant, ref int direction, ref string fontset, string textstyle)
 		{
 			bool bfound = false;
 			for(int i=0; i<listTableNodes.Count;i++)
