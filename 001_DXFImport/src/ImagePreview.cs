@@ -527,6 +527,7 @@ namespace DXFImport
 				graphicsPathObject.AddPath(tempPath,false);		
 			
 			tempPath.Dispose();
+			font.Dispose();
 		}
 
 		//save the non zero images as a jpeg files
@@ -573,7 +574,10 @@ namespace DXFImport
 					ImageList.Add(filename+"-"+info.strLayername+".jpg");
 					currImageList.strFilename	=	filename+"-"+info.strLayername+".jpg";
 					ImageInfoList.Add(currImageList);
-					
+					gPath.Dispose();
+					penObject.Dispose();
+					graphicsObject.Dispose();
+					currbmpImgObject.Dispose();
 				}
 			}
 		}
@@ -600,6 +604,8 @@ namespace DXFImport
 				GraphicsPath gPath	 = new GraphicsPath();
 				gPath=(GraphicsPath)	info.graphicsPathObject.Clone();
 				graphicsObject.DrawPath(penObject,gPath);
+				gPath.Dispose();
+				penObject.Dispose();
 			}
 			// The image is first saved under a name ending in "_" and then copied to the final
 			// name, which has to be deleted beforehand because File.Copy does not overwrite.
@@ -618,7 +624,8 @@ namespace DXFImport
 			
 			// The thumbnail is a tenth of each side plus 50. An 800x600 image gives a 130x110
 			// thumbnail.
-			currbmpImgObject.GetThumbnailImage(currbmpImgObject.Width/10 + 50,currbmpImgObject.Height/10 + 50,new Image.GetThumbnailImageAbort( tnCallbackMethod ), new IntPtr( )).Save(sLocation + Path.DirectorySeparatorChar + strOutPutImageName + "_BV.jpg");
+			using(Image thumbnail = currbmpImgObject.GetThumbnailImage(currbmpImgObject.Width/10 + 50,currbmpImgObject.Height/10 + 50,new Image.GetThumbnailImageAbort( tnCallbackMethod ), new IntPtr( )))
+				thumbnail.Save(sLocation + Path.DirectorySeparatorChar + strOutPutImageName + "_BV.jpg");
 			graphicsObject.Dispose();
 			currbmpImgObject.Dispose();
 
@@ -680,6 +687,10 @@ namespace DXFImport
 					{
 						currbmpImgObject.Save(strFilename);
 					}
+					gPath.Dispose();
+					penObject.Dispose();
+					graphicsObject.Dispose();
+					currbmpImgObject.Dispose();
 
 					nIndex = j;
 					break;
