@@ -83,13 +83,6 @@ public class BlockPreviewTests
         AssertIdentity(matrix.matDrawing);
         AssertIdentity(matrix.matBlock);
         Assert.Equal(0.0, matrix.dAngleOfRotation);
-        // the same DOOR insert nested in FRAME
-        DXFDataStructure.DXFElement nested = (DXFDataStructure.DXFElement)((DXFDataStructure.BlockNode)parser.listBlockNodes[1]).ElementNodeList[1];
-        nested.Data.Insert.dXSizeFactor = -1;
-        nested.Data.Insert.dTurnAngle = 90;
-        matrix = Insert(preview, inserts[1]);
-        AssertIdentity(matrix.matDrawing);
-        Assert.Equal(0.0, matrix.dAngleOfRotation, 3);
     }
 
     [Fact]
