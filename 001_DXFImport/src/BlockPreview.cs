@@ -2348,28 +2348,11 @@ namespace DXFImport
 					// block dimensions
 					if(lInBlock > 0)
 					{
-						// The extents matrix is only extended for nested inserts.
-						if(rot != 0)
-						{
-							if(xScaleOld < 0)
-							{
-								curBlockMatrix.matBlock.Translate((float)cx, (float)cy);
-								curBlockMatrix.matBlock.Scale((float)xScaleTotal, (float)yScaleTotal);
-								curBlockMatrix.matBlock.Rotate(rot);
-							}
-							else
-							{
-								curBlockMatrix.matBlock.Translate((float)cx, (float)cy);
-								curBlockMatrix.matBlock.Scale((float)xScaleTotal, (float)yScaleTotal);
-								curBlockMatrix.matBlock.Rotate(rot);
-							}
-						}
-						else
-						{
-							curBlockMatrix.matBlock.Translate((float)cx, (float)cy);
-							curBlockMatrix.matBlock.Scale((float)xScaleTotal, (float)yScaleTotal);
-							curBlockMatrix.matBlock.Rotate(rot);
-						}
+						// The extents matrix is only extended for nested inserts, with the same
+						// (possibly mirrored) angle as the drawing matrix.
+						curBlockMatrix.matBlock.Translate((float)cx, (float)cy);
+						curBlockMatrix.matBlock.Scale((float)xScaleTotal, (float)yScaleTotal);
+						curBlockMatrix.matBlock.Rotate(rot);
 						curBlockMatrix.dAngleOfRotationForArc += (float)rot;
 
 					}

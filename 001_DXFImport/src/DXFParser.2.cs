@@ -204,8 +204,6 @@ namespace DXFImport
                           case states.INBELLIPSE:
                               // The major-axis endpoint is relative to the centre, so unlike a
                               // position it is not shifted by the base point.
-                              curElement.Data.Ellipse.MajorAxisEndPoint.dxValue = typeValue;
-                              break;
                           case states.INEELLIPSE:
                               curElement.Data.Ellipse.MajorAxisEndPoint.dxValue = typeValue;
                               break;
@@ -313,8 +311,6 @@ namespace DXFImport
                           case states.INBMLINE:
                               // The mline edge direction vector, like the miter direction
                               // (13/23/33), is a direction, so the base point is not subtracted.
-                              curMlineVertex.EdgeDirectionVector.dxValue = typeValue;
-                              break;
                           case states.INEMLINE:
                               curMlineVertex.EdgeDirectionVector.dxValue = typeValue;
                               break;
@@ -357,8 +353,6 @@ namespace DXFImport
                               curElement.Data.Solid.FourthEdge.dxValue = typeValue - curBlockBaseX;
                               break;
                           case states.INBMLINE:
-                              curMlineVertex.MiterDirectionVector.dxValue = typeValue;
-                              break;
                           case states.INEMLINE:
                               curMlineVertex.MiterDirectionVector.dxValue = typeValue;
                               break;
@@ -583,8 +577,6 @@ namespace DXFImport
                       switch (status)
                       {
                           case states.INBELLIPSE:
-                              curElement.Data.Ellipse.MajorAxisEndPoint.dyValue = typeValue;
-                              break;
                           case states.INEELLIPSE:
                               curElement.Data.Ellipse.MajorAxisEndPoint.dyValue = typeValue;
                               break;
@@ -678,8 +670,6 @@ namespace DXFImport
                               curElement.Data.Solid.ThirdEdge.dyValue = typeValue - curBlockBaseY;
                               break;
                           case states.INBMLINE:
-                              curMlineVertex.EdgeDirectionVector.dyValue = typeValue;
-                              break;
                           case states.INEMLINE:
                               curMlineVertex.EdgeDirectionVector.dyValue = typeValue;
                               break;
@@ -721,8 +711,6 @@ namespace DXFImport
                               curElement.Data.Solid.FourthEdge.dyValue = typeValue - curBlockBaseY;
                               break;
                           case states.INBMLINE:
-                              curMlineVertex.MiterDirectionVector.dyValue = typeValue;
-                              break;
                           case states.INEMLINE:
                               curMlineVertex.MiterDirectionVector.dyValue = typeValue;
                               break;
@@ -922,8 +910,6 @@ namespace DXFImport
                       switch (status)
                       {
                           case states.INBELLIPSE:
-                              curElement.Data.Ellipse.MajorAxisEndPoint.dZvalue = typeValue;
-                              break;
                           case states.INEELLIPSE:
                               curElement.Data.Ellipse.MajorAxisEndPoint.dZvalue = typeValue;
                               break;
@@ -1012,8 +998,6 @@ namespace DXFImport
                               curElement.Data.Solid.ThirdEdge.dZvalue = typeValue - curBlockBaseZ;
                               break;
                           case states.INBMLINE:
-                              curMlineVertex.EdgeDirectionVector.dZvalue = typeValue;
-                              break;
                           case states.INEMLINE:
                               curMlineVertex.EdgeDirectionVector.dZvalue = typeValue;
                               break;
