@@ -1288,7 +1288,7 @@ namespace DXFImport
 			int iOrientationFlag = 0;
 			float px, py;
 			int skipgap = 0;
-			int nochange=0;
+			int lastsegstrwidth=0;
 			int lastsegstrheight = 0;
 			string ch="";
 			string ch1="";
@@ -1297,12 +1297,12 @@ namespace DXFImport
 			// Entry 7 of the colour table is the default run colour. Each drawn segment takes its
 			// colour from this value, replacing the layer-based colour worked out below.
 			int tempcolor=7;
-			bool tfontstyle = false;
+			bool fbold = false;
 			bool funderline = false;
 			int vlen =0;
-			string tfsr="";
-			bool fto_sl=false;
-			bool facc =false;
+			string fontname="";
+			bool fnewline=false;
+			bool fitalic =false;
 			float hscal_factor=1;
 			string font="txt";
 			bool first_char=true;
@@ -1363,23 +1363,23 @@ namespace DXFImport
                         if (vlen == -1)
                         {
                             vlen = font.Length;
-                            tfsr = font;
+                            fontname = font;
                         }
                         else
                         {
                             vlen++;
-                            tfsr = font.Substring(0, vlen);
+                            fontname = font.Substring(0, vlen);
                         }
-						fontset = tfsr;
+						fontset = fontname;
 
                         //setting starting x and y positions
-                        if (fto_sl == true)
+                        if (fnewline == true)
                         {
                             // After \P, x returns to the start column and y drops by the last
                             // segment's height divided by yScale.
                             px = prev_x;
                             py -= (float)System.Math.Floor(lastsegstrheight / yScale);
-                            fto_sl = false;
+                            fnewline = false;
                         }
                         else
                         {
@@ -1390,7 +1390,7 @@ namespace DXFImport
                                 // difference between the gap and the last height. Example with
                                 // height 10 and yScale 1: skipgap = 10 + ceil(10/4.3) = 13, so py
                                 // = py − 10 + 13, which is 3 units further on.
-                                px += (float)System.Math.Floor(nochange / xScale);
+                                px += (float)System.Math.Floor(lastsegstrwidth / xScale);
                                 skipgap = (int)(ftextheight * yScale) + (int)System.Math.Ceiling((ftextheight * yScale) / 4.3);
                                 py = py - (float)System.Math.Floor(lastsegstrheight / yScale) + (float)(skipgap / yScale);
                             }
@@ -1413,7 +1413,7 @@ namespace DXFImport
 						DrawString(layername, ((float)pBoundingBox[0].X + iOffSetX), ((float)pBoundingBox[0].Y + iOffSetY), (float)ftextwidth, (float)ftextheight, (float)ftextheight*(float)curBlockMatrix.dScalingFactorY, txtcolor, retstr, (float)ftextangle, fontset);
                         // Truncated to whole units, so a height of 2.5 carries forward as 2.
                         lastsegstrheight = (int)(ftextheight*1.0);
-						nochange=(int)(ftextheight*retstr.Length);
+						lastsegstrwidth=(int)(ftextheight*retstr.Length);
 						retstr="";
 						fheight=false;
 						first_char = false;
@@ -1434,7 +1434,7 @@ namespace DXFImport
 						{
 							case "P" :
 							case "p" :
-								fto_sl = true;
+								fnewline = true;
 								break;
 							case "H":
 							case "h":
@@ -1465,8 +1465,8 @@ namespace DXFImport
 								break;
 							case "F":
 							case "f":
-								facc=false;
-								tfontstyle=false;
+								fitalic=false;
+								fbold=false;
 								tempcolor=7;
 								// The font name is rebuilt from the characters up to ';'. Any
 								// |option pairs found on the way are consumed and not added to the
@@ -1484,11 +1484,11 @@ namespace DXFImport
                                             {
                                                 case "b":
                                                 case "B":
-                                                    tfontstyle = ((char.GetNumericValue(fttxt.Substring(i++, 1), 0) - 48) == 1);
+                                                    fbold = ((char.GetNumericValue(fttxt.Substring(i++, 1), 0) - 48) == 1);
                                                     break;
                                                 case "i":
                                                 case "I":
-                                                    facc = ((char.GetNumericValue(fttxt.Substring(i++, 1), 0) - 48) == 1);
+                                                    fitalic = ((char.GetNumericValue(fttxt.Substring(i++, 1), 0) - 48) == 1);
                                                     break;
                                                 case "c":
                                                 case "C":
@@ -1518,8 +1518,8 @@ namespace DXFImport
 						// A closing brace restores every per-group setting to its default,
 						// including the original height.
 						funderline = false;				
-						tfontstyle = false;
-						facc = false;
+						fbold = false;
+						fitalic = false;
 						tempcolor = 7;
 						hscal_factor = 1;
 						font = "txt";
@@ -1540,17 +1540,17 @@ namespace DXFImport
 					}
 					fontset = font;
                     //setting starting x and y positions
-                    if (fto_sl == true)
+                    if (fnewline == true)
                     {
                         px = prev_x;
                         py -= (float)System.Math.Floor(lastsegstrheight / yScale);
-                        fto_sl = false;
+                        fnewline = false;
                     }
                     else
                     {
                         if (first_char == false)
                         {
-                            px += (float)System.Math.Floor(nochange / xScale);
+                            px += (float)System.Math.Floor(lastsegstrwidth / xScale);
                             skipgap = (int)(ftextheight * yScale) + (int)System.Math.Ceiling((ftextheight * yScale) / 4.3);
                             py = py - (float)System.Math.Floor(lastsegstrheight / yScale) + (float)(skipgap / yScale);
                         }
@@ -1574,7 +1574,7 @@ namespace DXFImport
 					// truncated to whole numbers, so 2.5 becomes 2.
 					DrawString(layername,((float)pBoundingBox[0].X + iOffSetX), ((float)pBoundingBox[0].Y + iOffSetY), (int)ftextwidth, (int)ftextheight, (int)ftextheight*(float)curBlockMatrix.dScalingFactorY, txtcolor, retstr, (int)ftextangle, fontset);
 					lastsegstrheight = (int)(ftextheight*1.0);
-					nochange=(int)(ftextheight*retstr.Length);
+					lastsegstrwidth=(int)(ftextheight*retstr.Length);
 					retstr="";
 					// calculation of block dimentions for inserts only
 					curBlockMatrix.matBlock.TransformPoints(pBound);
@@ -1665,8 +1665,8 @@ namespace DXFImport
                 return -1;
             }
 
-            ArrayList xxxxpoints = new ArrayList();
-            ArrayList yyyyyypoints = new ArrayList();
+            ArrayList scaledxpoints = new ArrayList();
+            ArrayList scaledypoints = new ArrayList();
 
             // These are pre-multiplied by the scale, like traces. The matrices are applied later,
             // when the run is drawn.
@@ -1694,16 +1694,16 @@ namespace DXFImport
 
                         // A run needs at least two points to be worth drawing before the arc
                         // begins.
-                        if (xxxxpoints.Count > 1)
+                        if (scaledxpoints.Count > 1)
                         {
-                            PointF[] pointsXX = new PointF[xxxxpoints.Count];
-                            PointF[] points2XX = new PointF[xxxxpoints.Count];
-                            for (int i = 0; i < xxxxpoints.Count; ++i)
+                            PointF[] pointsXX = new PointF[scaledxpoints.Count];
+                            PointF[] points2XX = new PointF[scaledxpoints.Count];
+                            for (int i = 0; i < scaledxpoints.Count; ++i)
                             {
-                                pointsXX[i].X = ((float)xxxxpoints[i]);
-                                pointsXX[i].Y = ((float)yyyyyypoints[i]);
-                                points2XX[i].X = ((float)xxxxpoints[i]);
-                                points2XX[i].Y = ((float)yyyyyypoints[i]);
+                                pointsXX[i].X = ((float)scaledxpoints[i]);
+                                pointsXX[i].Y = ((float)scaledypoints[i]);
+                                points2XX[i].X = ((float)scaledxpoints[i]);
+                                points2XX[i].Y = ((float)scaledypoints[i]);
                             }
                             curBlockMatrix.matDrawing.TransformPoints(pointsXX);
                             curBlockMatrix.matBlock.TransformPoints(points2XX);
@@ -1720,8 +1720,8 @@ namespace DXFImport
                                 GetBlockDimensions(ref curBlockMatrix, points2XX);
                             } // lInBlock
                         }
-                        xxxxpoints.Clear();
-                        yyyyyypoints.Clear();
+                        scaledxpoints.Clear();
+                        scaledypoints.Clear();
                         xpoints.Clear();
                         ypoints.Clear();
 
@@ -1752,13 +1752,13 @@ namespace DXFImport
                         DXFDataStructure.Vector halfchord = new DXFDataStructure.Vector();
                         halfchord.dxValue = curVertex2.Location.dxValue - vx;
                         halfchord.dyValue = curVertex2.Location.dyValue - vy;
-                        DXFDataStructure.Vector auxcalc = new DXFDataStructure.Vector();
-                        auxcalc.dxValue = halfchord.dyValue;
-                        auxcalc.dyValue = -halfchord.dxValue;
-                        auxcalc.dxValue *= curVertex.dAusbuchtung;
-                        auxcalc.dyValue *= curVertex.dAusbuchtung;
-                        vx += (float)auxcalc.dxValue;
-                        vy += (float)auxcalc.dyValue;
+                        DXFDataStructure.Vector bulgeoffset = new DXFDataStructure.Vector();
+                        bulgeoffset.dxValue = halfchord.dyValue;
+                        bulgeoffset.dyValue = -halfchord.dxValue;
+                        bulgeoffset.dxValue *= curVertex.dAusbuchtung;
+                        bulgeoffset.dyValue *= curVertex.dAusbuchtung;
+                        vx += (float)bulgeoffset.dxValue;
+                        vy += (float)bulgeoffset.dyValue;
 
                         // center of the circle through start point, arc point and end point
                         float xdTemp, ydTemp, xeTemp, yeTemp;
@@ -1823,8 +1823,8 @@ namespace DXFImport
                     vx = (float)(curVertex.Location.dxValue * xScale);
                     vy = (float)(curVertex.Location.dyValue * yScale);
 
-                    xxxxpoints.Add(vx);
-                    yyyyyypoints.Add(vy);
+                    scaledxpoints.Add(vx);
+                    scaledypoints.Add(vy);
 
                     if (vertexcounter < curElement.Data.Polyline.VertexList.Count)
                     {
@@ -1853,14 +1853,14 @@ namespace DXFImport
                 globalWidth = 1.0;
             }
 
-            PointF[] points = new PointF[xxxxpoints.Count];
-            PointF[] points2 = new PointF[xxxxpoints.Count];
-            for (int i = 0; i < xxxxpoints.Count; ++i)
+            PointF[] points = new PointF[scaledxpoints.Count];
+            PointF[] points2 = new PointF[scaledxpoints.Count];
+            for (int i = 0; i < scaledxpoints.Count; ++i)
             {
-                points[i].X = ((float)xxxxpoints[i]);
-                points[i].Y = ((float)yyyyyypoints[i]);
-                points2[i].X = ((float)xxxxpoints[i]);
-                points2[i].Y = ((float)yyyyyypoints[i]);
+                points[i].X = ((float)scaledxpoints[i]);
+                points[i].Y = ((float)scaledypoints[i]);
+                points2[i].X = ((float)scaledxpoints[i]);
+                points2[i].Y = ((float)scaledypoints[i]);
             }
             if (points.Length > 0)
             {
@@ -1890,16 +1890,16 @@ namespace DXFImport
         public float CalculateAngle(float ax, float ay, float bx, float by, float cx, float cy)
         {
             //Control Algorithm
-            float aux1 = ax - bx;
-            float aux2 = ay - by;
-            float aux3 = cx - bx;
-            float aux4 = cy - by;
-            float aux5 = aux1 * aux3 + aux2 * aux4;
-            float aux6 = aux1 * aux4 - aux2 * aux3;
+            float BAx = ax - bx;
+            float BAy = ay - by;
+            float BCx = cx - bx;
+            float BCy = cy - by;
+            float dot_product = BAx * BCx + BAy * BCy;
+            float cross_product = BAx * BCy - BAy * BCx;
             float res;
-            if (System.Math.Abs(aux5) < 0.0001) res = (float)(Math.PI / 2); else res = (float)System.Math.Abs(System.Math.Atan(aux6 / aux5));
-            if (aux5 < 0) res = (float)Math.PI - res;
-            if (aux6 < 0) res = -res;
+            if (System.Math.Abs(dot_product) < 0.0001) res = (float)(Math.PI / 2); else res = (float)System.Math.Abs(System.Math.Atan(cross_product / dot_product));
+            if (dot_product < 0) res = (float)Math.PI - res;
+            if (cross_product < 0) res = -res;
             res = res * 180 / (float)Math.PI;
             return res;
         }
@@ -1972,9 +1972,9 @@ namespace DXFImport
                     pastx = (float)curMlineVertex.Vertex.dxValue;
                     pasty = (float)curMlineVertex.Vertex.dyValue;
                     miterDirectionVector = curMlineVertex.MiterDirectionVector;
-                    for (int noi = 0; noi < lineCount; noi++)
+                    for (int lineindex = 0; lineindex < lineCount; lineindex++)
                     {
-                        curMlineElement = (DXFDataStructure.MultiLineElement)curMlineVertex.MultiLineElementList[noi];
+                        curMlineElement = (DXFDataStructure.MultiLineElement)curMlineVertex.MultiLineElementList[lineindex];
                         // Offset point = vertex + miter × parameter 0 + parameter 1, with
                         // parameter 1 added to both coordinates, then scaled. Example: vertex
                         // (5,5), miter (0,1), parameters 2 and 0 give (5,7).
@@ -1982,12 +1982,12 @@ namespace DXFImport
                         currenty = (float)((pasty + (miterDirectionVector.dyValue * curMlineElement.dParameter[0] + curMlineElement.dParameter[1])) * yScale);
                         pointsbound[0].X = (float)currentx;
                         pointsbound[0].Y = (float)currenty;
-                        pointsbound2[noi].X = (float)currentx;
-                        pointsbound2[noi].Y = (float)currenty;
+                        pointsbound2[lineindex].X = (float)currentx;
+                        pointsbound2[lineindex].Y = (float)currenty;
                         curBlockMatrix.matDrawing.TransformPoints(pointsbound);
 
-                        PointsArray_x[noi].Add(pointsbound[0].X + iOffSetX);
-                        PointsArray_y[noi].Add(pointsbound[0].Y + iOffSetY);
+                        PointsArray_x[lineindex].Add(pointsbound[0].X + iOffSetX);
+                        PointsArray_y[lineindex].Add(pointsbound[0].Y + iOffSetY);
                     }
                     // block dimensions
                     curBlockMatrix.matBlock.TransformPoints(pointsbound2);
@@ -2003,38 +2003,38 @@ namespace DXFImport
 				// Here we draw the outer line and then fill the region between them.
 
 				int temp_lClr = elementscolor, temp_lClr2 = elementscolor;
-				int temp23 = 0;
+				int pointindex = 0;
 				if(MlineStyleFill(mlinestylename,ref temp_lClr2))
 				{
 					// Fill outline: walk the first line forward, walk the last line backward, then
 					// close at the first point. This produces one polygon covering the band
 					// between the outer lines.
-					tempx = (float)PointsArray_x[0][temp23];
-					tempy = (float)PointsArray_y[0][temp23];
+					tempx = (float)PointsArray_x[0][pointindex];
+					tempy = (float)PointsArray_y[0][pointindex];
 					past_x = tempx;
 					past_y = tempy;
-					while (temp23 != PointsArray_x[0].Count)
+					while (pointindex != PointsArray_x[0].Count)
 					{
 						PointsArray_Tempx.Add(past_x);
 						PointsArray_Tempy.Add(past_y);
-						++temp23;
+						++pointindex;
 
-						if (temp23 != PointsArray_x[0].Count)
+						if (pointindex != PointsArray_x[0].Count)
 						{
-							past_x = (float)PointsArray_x[0][temp23];
-							past_y = (float)PointsArray_y[0][temp23];
+							past_x = (float)PointsArray_x[0][pointindex];
+							past_y = (float)PointsArray_y[0][pointindex];
 						}
 						else break;
                     
 					}
 					do
 					{
-						--temp23;
-						past_x = (float)PointsArray_x[lineCount-1][temp23];
-						past_y = (float)PointsArray_y[lineCount-1][temp23];
+						--pointindex;
+						past_x = (float)PointsArray_x[lineCount-1][pointindex];
+						past_y = (float)PointsArray_y[lineCount-1][pointindex];
 						PointsArray_Tempx.Add(past_x);
 						PointsArray_Tempy.Add(past_y);
-					} while (temp23 != 0);
+					} while (pointindex != 0);
 					PointsArray_Tempx.Add(tempx);
 					PointsArray_Tempy.Add(tempy);
 					DrawSolid(layername,PointsArray_Tempx,PointsArray_Tempy, temp_lClr2);
@@ -2043,19 +2043,19 @@ namespace DXFImport
 				// just above.
 				if (curtable.Entry.Mlinestyle.iFlag == 1)
 				{
-					for (int tk = 0; tk < lineCount; ++tk)
+					for (int lineindex = 0; lineindex < lineCount; ++lineindex)
 					{
 						elementscolor = temp_lClr;
-						DrawPolyLine(layername, PointsArray_x[tk], PointsArray_y[tk], 0, elementscolor);
+						DrawPolyLine(layername, PointsArray_x[lineindex], PointsArray_y[lineindex], 0, elementscolor);
 
 					}
 				}
 				else
 				{
-					for (int tk = 0; tk < lineCount; ++tk)
+					for (int lineindex = 0; lineindex < lineCount; ++lineindex)
 					{
 						elementscolor = temp_lClr;
-						DrawPolyLine(layername, PointsArray_x[tk], PointsArray_y[tk], 0, elementscolor);
+						DrawPolyLine(layername, PointsArray_x[lineindex], PointsArray_y[lineindex], 0, elementscolor);
 					}
 				}
 			}
@@ -2204,7 +2204,7 @@ namespace DXFImport
 			return result;
 		} // 3dline
 
-		#region err
+		#region symbol
 
 		// Parameters: dxf element, current block nodelist 
 		public int MakeSymbol(MatrixStructure curBlockMatrix, int lInBlock,  double xScale, double yScale, string layername, ref int elementCountInBlock)
@@ -2266,22 +2266,22 @@ namespace DXFImport
 
 			// get the block that is inserted using name
 			// loop is added to find the valid block
-			int lint = 0;
+			int blockindex = 0;
 			int i = 0;
 			// The first element of every block node is its BLOCK header, and its name is what the
 			// search compares against.
-			curBlock = (DXFDataStructure.BlockNode)listBlockNodes[lint];
+			curBlock = (DXFDataStructure.BlockNode)listBlockNodes[blockindex];
 			curElement = (DXFDataStructure.DXFElement)(((DXFDataStructure.BlockNode)curBlock).ElementNodeList[0]);
-			while(lint != listBlockNodes.Count && blockName != curElement.Data.Block.strBlockName)
+			while(blockindex != listBlockNodes.Count && blockName != curElement.Data.Block.strBlockName)
 			{
-				lint++;
-				if(lint == listBlockNodes.Count)
+				blockindex++;
+				if(blockindex == listBlockNodes.Count)
 				{
 					curElement = telement;
 					break;
 				}
-				curBlock = (DXFDataStructure.BlockNode)listBlockNodes[lint];
-				if(!(lint == listBlockNodes.Count))
+				curBlock = (DXFDataStructure.BlockNode)listBlockNodes[blockindex];
+				if(!(blockindex == listBlockNodes.Count))
 				{
 					curElement = (DXFDataStructure.DXFElement)(((DXFDataStructure.BlockNode)curBlock).ElementNodeList[0]);
 				}
@@ -2291,7 +2291,7 @@ namespace DXFImport
 			curBlockNode = curBlock;
 			// Unknown block: curElement, the attributes, the rotation and the scaling factors are
 			// restored and -1 is returned.
-			if(lint == listBlockNodes.Count)
+			if(blockindex == listBlockNodes.Count)
 			{
 				curElement = telement;
 				listAttribs = parentAttribs;
@@ -2481,7 +2481,7 @@ namespace DXFImport
 
 
 
-		#endregion end
+		#endregion symbol
 
 		/// <summary>
 		/// Finds the STYLE table, then the entry whose name matches textstyle case-insensitively,

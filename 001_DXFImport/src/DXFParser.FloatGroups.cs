@@ -1594,12 +1594,12 @@ namespace DXFImport
                       switch (status)
                       {
                           // Each dash length goes into the next slot and advances the shared
-                          // counter i. The counter must be reset before a new line type entry, and
-                          // the array must hold as many elements as the file lists, or this
-                          // throws.
+                          // counter iStrokeIndex. The counter must be reset before a new line type
+                          // entry, and the array must hold as many elements as the file lists, or
+                          // this throws.
                           case states.INDLTYPE: // Ltype
-                              curtable.Entry.Ltype.dStrokelem[i] = typeValue;
-                              i++;
+                              curtable.Entry.Ltype.dStrokelem[iStrokeIndex] = typeValue;
+                              iStrokeIndex++;
                               break;
                           case states.INDDIMSTYLE:	// Dimstyle
                               curtable.Entry.Dimstyle.dBemabst = typeValue;

@@ -57,7 +57,7 @@ namespace DXFImport
 		public bool bMlineStyleElementOffset;		// an element (group 49) of the MLINESTYLE has begun
 		public double curBlockBaseX, curBlockBaseY, curBlockBaseZ;
 		public int curparamcount, curareaparamcount;
-		public int i;		// next LTYPE dash slot
+		public int iStrokeIndex;		// next LTYPE dash slot
 
 		public DXFParser()
 		{
@@ -351,7 +351,7 @@ namespace DXFImport
 							// The dash count sizes the dash lengths that group 49 fills.
 							curtable.Entry.Ltype.iNumbofstroke_elem = value;
 							curtable.Entry.Ltype.dStrokelem = new double[value];
-							i = 0;
+							iStrokeIndex = 0;
 							break;
 						case states.INDVPORT:
 							curtable.Entry.Vport.iFastzoom = value;
@@ -721,7 +721,7 @@ namespace DXFImport
 
 		public int Ltype_Fun(string buffer)
 		{
-			i = 0;
+			iStrokeIndex = 0;
 			return TableEntry_Fun(states.INLTYPE, states.INDLTYPE);
 		}
 

@@ -560,81 +560,81 @@ namespace DXFImport
 				startAngle = 0;
 				sweepAngle = 360;
 
-				float realTime1 = (float)Math.Sin(curElement.Data.Ellipse.dStartParameter);
-				float realTime2 = (float)Math.Cos(curElement.Data.Ellipse.dStartParameter);
+				float stheta = (float)Math.Sin(curElement.Data.Ellipse.dStartParameter);
+				float ctheta = (float)Math.Cos(curElement.Data.Ellipse.dStartParameter);
 				float x=0;
 				float x1=0;
 				// Converts the parametric start angle into a drawn angle with atan(ratio *
 				// tan(parameter)), then picks the quadrant from the signs of sin and cos. Values
 				// within 0.0001 of zero are treated as zero.
-				x =  (float)Math.Round(Math.Atan(curElement.Data.Ellipse.dRatioMinorToMajor*realTime1/realTime2) * 180 / Math.PI);
-                if(realTime1 > 0 && realTime2 > 0) 
+				x =  (float)Math.Round(Math.Atan(curElement.Data.Ellipse.dRatioMinorToMajor*stheta/ctheta) * 180 / Math.PI);
+                if(stheta > 0 && ctheta > 0) 
 				{
 					startAngle = 180+x;
 				} 
-				else if(realTime1 > 0 && realTime2 < 0 && realTime2 < -0.0001) 
+				else if(stheta > 0 && ctheta < 0 && ctheta < -0.0001) 
 				{
 					startAngle = 360+x;
 				} 
-				else if(realTime1 < 0 && realTime1<-0.0001 && realTime2 < 0 && realTime2 < -0.0001) 
+				else if(stheta < 0 && stheta<-0.0001 && ctheta < 0 && ctheta < -0.0001) 
 				{
 					startAngle = x;
 				} 
-				else if(realTime1 < 0 && realTime1<-0.0001 && realTime2 > 0) 
+				else if(stheta < 0 && stheta<-0.0001 && ctheta > 0) 
 				{
 					startAngle = 180+x;
 				} 
-				else if(realTime1 <= 0 && realTime1 >= -0.0001) 
+				else if(stheta <= 0 && stheta >= -0.0001) 
 				{
 					startAngle = 180;
 				} 
-				else if(realTime2 <= 0 && realTime2 >= -0.0001) 
+				else if(ctheta <= 0 && ctheta >= -0.0001) 
 				{
 					startAngle = 90;
 				} 
-				else if(realTime1>=0 && realTime1 <=0.0001) 
+				else if(stheta>=0 && stheta <=0.0001) 
 				{
 					startAngle = 0;
 				} 
-				else if(realTime2>=0 && realTime2 <=0.0001) 
+				else if(ctheta>=0 && ctheta <=0.0001) 
 				{
 					startAngle = 270;
 				}
-				realTime1 = (float)Math.Sin(curElement.Data.Ellipse.dEndParameter);
-				realTime2 = (float)Math.Cos(curElement.Data.Ellipse.dEndParameter);
+				stheta = (float)Math.Sin(curElement.Data.Ellipse.dEndParameter);
+				ctheta = (float)Math.Cos(curElement.Data.Ellipse.dEndParameter);
 						
 				// Same mapping for the end parameter. The result is passed as the sweep argument.
-				x1 = (float)Math.Round(Math.Atan((double)curElement.Data.Ellipse.dRatioMinorToMajor*realTime1/realTime2) * 180 / Math.PI);
+				x1 = (float)Math.Round(Math.Atan((double)curElement.Data.Ellipse.dRatioMinorToMajor*stheta/ctheta) * 180 / Math.PI);
 					
-			    if(realTime1 > 0 && realTime2 > 0) 
+			    if(stheta > 0 && ctheta > 0) 
 				{
 					sweepAngle = 180+x1;
 				} 
-				else if(realTime1 > 0 && realTime2 < 0 && realTime2 < -0.0001) 
+				else if(stheta > 0 && ctheta < 0 && ctheta < -0.0001) 
 				{
 					sweepAngle = 360+x1;
 				} 
-				else if(realTime1 < 0 && realTime1<-0.0001 && realTime2 < 0 && realTime2 < -0.0001) 
+				else if(stheta < 0 && stheta<-0.0001 && ctheta < 0 && ctheta < -0.0001) 
 				{
 					sweepAngle = x1;
 				} 
-				else if(realTime1 < 0 && realTime1<-0.0001 && realTime2 > 0) 
+				else if(stheta < 0 && stheta<-0.0001 && ctheta > 0) 
 				{
 					sweepAngle = 180+x1;
 				} 
-				else if(realTime1 <= 0 && realTime1 >= -0.0001) 
+				else if(stheta <= 0 && stheta >= -0.0001) 
 				{
 					sweepAngle = 180;
 				} 
-				else if(realTime2 <= 0 && realTime2 >= -0.0001) 
+				else if(ctheta <= 0 && ctheta >= -0.0001) 
 				{
 					sweepAngle = 90;
 				} 
-				else if(realTime1>=0 && realTime1 <=0.0001) 
+				else if(stheta>=0 && stheta <=0.0001) 
 				{
 					sweepAngle = 0;
 				} 
-				else if(realTime2>=0 && realTime2 <=0.0001) 
+				else if(ctheta>=0 && ctheta <=0.0001) 
 				{
 					sweepAngle = 270;
 				}
@@ -648,15 +648,15 @@ namespace DXFImport
 		{
 			int iRetCode = 0;
 			int iRgbColorNum = 0;
-			float inPointWidth, inPointheight;
+			float inPointX, inPointY;
 			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) 
 				iRgbColorNum = curElement.iRgbColorNumber;
 			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) 
 				iRgbColorNum = GetColor(COLORLAYER,layername);
 			else
 				iRgbColorNum = curElement.iRgbColorNumber;
-			inPointWidth= (float)(curElement.Data.Point.Point.dxValue * xScale) + imgPrvw.iOffSetX;
-			inPointheight= (float)(curElement.Data.Point.Point.dyValue * yScale) + imgPrvw.iOffSetY;
+			inPointX= (float)(curElement.Data.Point.Point.dxValue * xScale) + imgPrvw.iOffSetX;
+			inPointY= (float)(curElement.Data.Point.Point.dyValue * yScale) + imgPrvw.iOffSetY;
 			float inInsertX=1;
 			float inInsertY=1;
 			layername = curElement.strLayerName;
@@ -664,7 +664,7 @@ namespace DXFImport
 			{
 				// A point is drawn as a circle of near-zero radius, so it has a location and
 				// colour but no visible size.
-				imgPrvw.DrawCircle(layername, (float)inPointWidth, (float)inPointheight, 0.000001f, iRgbColorNum);
+				imgPrvw.DrawCircle(layername, (float)inPointX, (float)inPointY, 0.000001f, iRgbColorNum);
 			}
 			return iRetCode;					
 		}
@@ -853,8 +853,8 @@ namespace DXFImport
             int iRetcode = 0;
             double dRotAngle = 1.0;
             double dHeight = 1.0;
-            double dWidth = 1.0;
-            double dVector = 0.0;
+            double dTextSlant = 1.0;
+            double dTextWidth = 0.0;
             string strTextString = "";
             string strstyle = "";
             string strfontname = "";
@@ -863,8 +863,8 @@ namespace DXFImport
             int iColor = 0;
             int iRgbColor = 0;
             strstyle = curElement.Data.Text.strTextStyle;
-            this.GetStyleAttribute(ref dVector, ref dWidth, ref itextgenflag, ref strfontname, strstyle);
-            this.GetTextAttribute(ref iColor, ref dRotAngle, ref dHeight, ref dVector, ref dWidth);
+            this.GetStyleAttribute(ref dTextWidth, ref dTextSlant, ref itextgenflag, ref strfontname, strstyle);
+            this.GetTextAttribute(ref iColor, ref dRotAngle, ref dHeight, ref dTextWidth, ref dTextSlant);
             if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
                 iRgbColor = curElement.iRgbColorNumber;
             else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
@@ -881,7 +881,7 @@ namespace DXFImport
 			inY = (float)(inY + 1*dHeight);
 			if(bPreview)
 			{
-                imgPrvw.DrawString(layername, inX + imgPrvw.iOffSetX, inY + imgPrvw.iOffSetY, (float)dVector, (float)dHeight, (float)dHeight, iRgbColor, strTextString, (float)dRotAngle, strfontname);
+                imgPrvw.DrawString(layername, inX + imgPrvw.iOffSetX, inY + imgPrvw.iOffSetY, (float)dTextWidth, (float)dHeight, (float)dHeight, iRgbColor, strTextString, (float)dRotAngle, strfontname);
             }
 			return iRetcode;
 		}
@@ -892,8 +892,8 @@ namespace DXFImport
 		{
 			int iRetcode = 0;
 			double textheight =0.0;
-			double dVector =0.0;
-			double textwidth = 0.00;
+			double dTextWidth =0.0;
+			double dTextSlant = 0.00;
 			double dRotAngle = 0.00;
 			double dInitialHeight = 0.0;
 			string strTextString = "";
@@ -907,7 +907,7 @@ namespace DXFImport
 			int iColor = 0;
 			int iRgbColor = 0;
 			string controlcode = "";
-			string parashap = "";
+			string controlchar = "";
 			bool bHeightChanged = false;
 			int icount = 0;
 			bool bUnderline = false;
@@ -923,8 +923,8 @@ namespace DXFImport
 			float fPrevWidth = 0f;
 			ArrayList MultiTextElementAttributes = new ArrayList() ;
 			strstyle = curElement.Data.MText.strTextStyle;
-			this.GetStyleAttribute(ref dVector, ref textwidth, ref itextgenflag, ref strfontname,strstyle);
-			this.GetMultilineTextAttribute(ref iColor, ref dRotAngle, ref textheight, ref dVector, ref textwidth);
+			this.GetStyleAttribute(ref dTextWidth, ref dTextSlant, ref itextgenflag, ref strfontname,strstyle);
+			this.GetMultilineTextAttribute(ref iColor, ref dRotAngle, ref textheight, ref dTextWidth, ref dTextSlant);
 			dInitialHeight = textheight;
 			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) iRgbColor = curElement.iRgbColorNumber;
 			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) iRgbColor = this.GetColor(COLORLAYER,layername);
@@ -950,7 +950,7 @@ namespace DXFImport
 					{
 						if(bHeightChanged)
 						{
-							dVector = dVector * fHeightFactor;
+							dTextWidth = dTextWidth * fHeightFactor;
 							textheight = textheight * fHeightFactor;
 							bHeightChanged = false;
 						}
@@ -983,7 +983,7 @@ namespace DXFImport
 						OldElement = OldElement + 1;
 						if(bPreview)
 						{
-							imgPrvw.DrawString(layername, inX + imgPrvw.iOffSetX, inY + imgPrvw.iOffSetY, (float)dVector,(float)textheight, (float)textheight, iRgbColor, controlstring, (float)dRotAngle,strfontname);
+							imgPrvw.DrawString(layername, inX + imgPrvw.iOffSetX, inY + imgPrvw.iOffSetY, (float)dTextWidth,(float)textheight, (float)textheight, iRgbColor, controlstring, (float)dRotAngle,strfontname);
 							fPrevHeight = (float)textheight;
 							fPrevWidth = (float)(textheight*controlstring.Length);
 						}
@@ -994,8 +994,8 @@ namespace DXFImport
 					switch(controlcode)
 					{
 						case "\\":
-							parashap = strTextString.Substring(icount++,1);
-							switch(parashap)
+							controlchar = strTextString.Substring(icount++,1);
+							switch(controlchar)
 							{
 								case "p":
 								case "P":
@@ -1012,8 +1012,8 @@ namespace DXFImport
 									strFactor = strFactor.Replace("x","");
 									fHeightFactor = (float)Double.Parse(strFactor, System.Globalization.CultureInfo.InvariantCulture);
 									bHeightChanged = true;
-									while(parashap != ";")
-										parashap = strTextString.Substring(icount++,1);
+									while(controlchar != ";")
+										controlchar = strTextString.Substring(icount++,1);
 									break;
 								case "c":
 								case "C":
@@ -1021,8 +1021,8 @@ namespace DXFImport
 									iColorIndex = int.Parse(controlcodevalue.Substring(0,controlcodevalue.IndexOf(";")));
 									// Colour index 0 is replaced by the default 7.
 									if(iColorIndex == 0) iColorIndex = 7;
-									while(parashap != ";")
-										parashap = strTextString.Substring(icount++,1);
+									while(controlchar != ";")
+										controlchar = strTextString.Substring(icount++,1);
 									break;
 								case "l":
 								case "L":
@@ -1037,15 +1037,15 @@ namespace DXFImport
 									// name from the characters before ";". "|c" codes inside set
 									// the colour.
 									strFontTag = "";
-									while(parashap != ";")
+									while(controlchar != ";")
 									{
-										parashap = strTextString.Substring(icount++, 1);
-										if (parashap != ";")
+										controlchar = strTextString.Substring(icount++, 1);
+										if (controlchar != ";")
 										{
-											if (parashap == "|")
+											if (controlchar == "|")
 											{
-												parashap = strTextString.Substring(icount++, 1);
-												switch (parashap)
+												controlchar = strTextString.Substring(icount++, 1);
+												switch (controlchar)
 												{
 													case "b":
 													case "B":
@@ -1062,8 +1062,8 @@ namespace DXFImport
 														{
 															iColorIndex = int.Parse(controlcodevalue.Substring(0, controlcodevalue.IndexOfAny(new char[] { ';', '|' })));
 															if (iColorIndex == 0) iColorIndex = 7;
-															while (parashap != ";")
-																parashap = strTextString.Substring(icount++, 1);
+															while (controlchar != ";")
+																controlchar = strTextString.Substring(icount++, 1);
 														}
 														catch (System.Exception)
 														{
@@ -1075,7 +1075,7 @@ namespace DXFImport
 											}
 											else
 											{
-												strFontTag = strFontTag + parashap;
+												strFontTag = strFontTag + controlchar;
 											}
 										}
 									}
@@ -1108,7 +1108,7 @@ namespace DXFImport
 				{
 					if(bHeightChanged)
 					{
-						dVector = dVector * fHeightFactor;
+						dTextWidth = dTextWidth * fHeightFactor;
 						textheight = textheight * fHeightFactor;
 						bHeightChanged = false;
 					}
@@ -1130,7 +1130,7 @@ namespace DXFImport
 					OldElement = OldElement + 1;
 					if(bPreview)
 					{
-						imgPrvw.DrawString(layername, inX + imgPrvw.iOffSetX, inY + imgPrvw.iOffSetY, (float)dVector,(float)textheight, (float)textheight, iRgbColor, controlstring, (float)dRotAngle,strfontname);
+						imgPrvw.DrawString(layername, inX + imgPrvw.iOffSetX, inY + imgPrvw.iOffSetY, (float)dTextWidth,(float)textheight, (float)textheight, iRgbColor, controlstring, (float)dRotAngle,strfontname);
 						fPrevHeight = (float)textheight;
 						fPrevWidth = (float)(textheight*controlstring.Length);
 					}
@@ -1148,8 +1148,8 @@ namespace DXFImport
 			ArrayList alPolygonFinalX = new ArrayList();
 			ArrayList alPolygonFinalY = new ArrayList();
 			int i=0;
-			float inPointWidth =0;
-			float inPointheight=0;
+			float inPointX =0;
+			float inPointY=0;
 			DXFDataStructure.Vertex curVertex1;
 			DXFDataStructure.Vertex curVertex2;
 			float initialx1 = 0;
@@ -1163,8 +1163,8 @@ namespace DXFImport
 			float rad =0;
 			float start = 0;
 			float end =0;
-			DXFDataStructure.Vector entity = new DXFDataStructure.Vector();
-			DXFDataStructure.Vector entityend = new DXFDataStructure.Vector();
+			DXFDataStructure.Vector halfchord = new DXFDataStructure.Vector();
+			DXFDataStructure.Vector bulgeoffset = new DXFDataStructure.Vector();
 			int iPlineflg = 0;
 			double dPlinewidth = 0;
 			double dPlinewidth2 = 0;
@@ -1224,12 +1224,12 @@ namespace DXFImport
 					catch (Exception)
 					{ return -1; }
 
-					inPointWidth = (float)(curVertex.Location.dxValue * xScale) + imgPrvw.iOffSetX;
-					inPointheight= (float)(curVertex.Location.dyValue * yScale) + imgPrvw.iOffSetY;
-					initialx1 = inPointWidth;
-					initialy1 = inPointheight;
-					startpx=inPointWidth;
-					startpy=inPointheight;
+					inPointX = (float)(curVertex.Location.dxValue * xScale) + imgPrvw.iOffSetX;
+					inPointY= (float)(curVertex.Location.dyValue * yScale) + imgPrvw.iOffSetY;
+					initialx1 = inPointX;
+					initialy1 = inPointY;
+					startpx=inPointX;
+					startpy=inPointY;
 					try
 					{
 						curVertex1 = (DXFDataStructure.Vertex) curElement.Data.Polyline.VertexList[i];
@@ -1264,14 +1264,14 @@ namespace DXFImport
 								// an arc point of (1,-1).
 								cX =(float)((curVertex1.Location.dxValue + curVertex2.Location.dxValue)/2);
 								cY =(float)((curVertex1.Location.dyValue + curVertex2.Location.dyValue)/2);
-								entity.dxValue = (double)curVertex2.Location.dxValue - (double)cX;
-								entity.dyValue = (double)curVertex2.Location.dyValue - (double)cY;
-								entityend.dxValue = entity.dyValue;
-								entityend.dyValue =  - entity.dxValue;
-								entityend.dxValue =entityend.dxValue *  curVertex.dAusbuchtung;
-								entityend.dyValue =entityend.dyValue *  curVertex.dAusbuchtung;
-								cX =cX +  (float)entityend.dxValue;
-								cY =cY +  (float)entityend.dyValue;
+								halfchord.dxValue = (double)curVertex2.Location.dxValue - (double)cX;
+								halfchord.dyValue = (double)curVertex2.Location.dyValue - (double)cY;
+								bulgeoffset.dxValue = halfchord.dyValue;
+								bulgeoffset.dyValue =  - halfchord.dxValue;
+								bulgeoffset.dxValue =bulgeoffset.dxValue *  curVertex.dAusbuchtung;
+								bulgeoffset.dyValue =bulgeoffset.dyValue *  curVertex.dAusbuchtung;
+								cX =cX +  (float)bulgeoffset.dxValue;
+								cY =cY +  (float)bulgeoffset.dyValue;
 								float tmpA=0;
 								float tmpb =0;
 								float tmpc = 0;
@@ -1330,12 +1330,12 @@ namespace DXFImport
 								i++;
 							}
 							//Another set of coordinates in a continuos polyline
-							inPointWidth = (float)(curVertex.Location.dxValue * xScale) + imgPrvw.iOffSetX;
-							inPointheight= (float)(curVertex.Location.dyValue * yScale) + imgPrvw.iOffSetY;
-							alPolygonInitX.Add(inPointWidth);
-							alPolygonInitY.Add(inPointheight);
-                            alPolygonFinalX.Add(inPointWidth);
-							alPolygonFinalY.Add(inPointheight);
+							inPointX = (float)(curVertex.Location.dxValue * xScale) + imgPrvw.iOffSetX;
+							inPointY= (float)(curVertex.Location.dyValue * yScale) + imgPrvw.iOffSetY;
+							alPolygonInitX.Add(inPointX);
+							alPolygonInitY.Add(inPointY);
+                            alPolygonFinalX.Add(inPointX);
+							alPolygonFinalY.Add(inPointY);
 							if (i < curElement.Data.Polyline.VertexList.Count)
 							{
 								curVertex1 = (DXFDataStructure.Vertex) curElement.Data.Polyline.VertexList[i-1];
@@ -1409,11 +1409,11 @@ namespace DXFImport
 		public int MakeMline(ref string strObjName, int lInBlock, double xScale, double yScale, string layername)
 		{
 			int iRetcode = 0;
-			int noE = curElement.Data.MLine.iElementCount;
-			ArrayList[] AlPolygonInitsX = new ArrayList[noE];
-			ArrayList[] AlPolygonInitsY = new ArrayList[noE];
-			ArrayList[] AlPolygonFinalsX = new ArrayList[noE];
-			ArrayList[] AlPolygonFinalsY = new ArrayList[noE];
+			int lineCount = curElement.Data.MLine.iElementCount;
+			ArrayList[] AlPolygonInitsX = new ArrayList[lineCount];
+			ArrayList[] AlPolygonInitsY = new ArrayList[lineCount];
+			ArrayList[] AlPolygonFinalsX = new ArrayList[lineCount];
+			ArrayList[] AlPolygonFinalsY = new ArrayList[lineCount];
 			ArrayList alPolygonInitX = new ArrayList();
 			ArrayList alPolygonInitY = new ArrayList();
 			ArrayList alPolygonFinalX = new ArrayList();
@@ -1440,7 +1440,7 @@ namespace DXFImport
 
 			int iFlag;
 			iFlag = (int)curElement.Data.MLine.iFlag;
-			for (i=0;i<noE;i++) 
+			for (i=0;i<lineCount;i++) 
 			{
 				AlPolygonInitsX[i] = new System.Collections.ArrayList();
 				AlPolygonInitsY[i] = new System.Collections.ArrayList();
@@ -1456,13 +1456,13 @@ namespace DXFImport
 					x = (float)curMlineVertex.Vertex.dxValue;
 					y = (float)curMlineVertex.Vertex.dyValue;
 					DXFDataStructure.Vector vector = curMlineVertex.MiterDirectionVector;
-					for (j=0;j<noE;j++) 
+					for (j=0;j<lineCount;j++) 
 					{
                         curMlineElement = (DXFDataStructure.MultiLineElement)curMlineVertex.MultiLineElementList[j];
                         // Each element line is placed at the vertex plus the offset, moved along
                         // the miter direction by dParameter[0], plus dParameter[1], then scaled.
-                        // This needs at least two parameters per element and noE entries per
-                        // vertex.
+                        // This needs at least two parameters per element and lineCount entries
+                        // per vertex.
                         float xCalculation = (float)((x + imgPrvw.iOffSetX + (vector.dxValue * curMlineElement.dParameter[0] + curMlineElement.dParameter[1])) * xScale);
                         float yCalculation = (float)((y + imgPrvw.iOffSetY + (vector.dyValue * curMlineElement.dParameter[0] + curMlineElement.dParameter[1])) * yScale);
                         AlPolygonInitsX[j].Add(xCalculation);
@@ -1473,7 +1473,7 @@ namespace DXFImport
 				}
 				// Bit 0x02 closes every element line by repeating its first point.
 				if ((iFlag & 0x02)==0x02) {
-					for (j=0;j<noE;j++) 
+					for (j=0;j<lineCount;j++) 
 					{
 						float finalxCalcValue = (float)AlPolygonInitsX[j][0];
 						float finalyCalcValue = (float)AlPolygonInitsY[j][0];
@@ -1493,8 +1493,8 @@ namespace DXFImport
 				strLinetype = curElement.strLineTypeName;
 				if (strLinetype.Equals("BYLAYER")) strLinetype = GetLineType(curElement.strLayerName);
 				// The fill outline runs forward along element 0 and back along the last element,
-				// then returns to its first point. This needs noE of at least 1 and at least one
-				// vertex, or the indexing throws.
+				// then returns to its first point. This needs lineCount of at least 1 and at least
+				// one vertex, or the indexing throws.
 				x = (float)AlPolygonInitsX[0][j];
 				y = (float)AlPolygonInitsY[0][j];
 				finalX = (float)AlPolygonFinalsX[0][j];
@@ -1523,10 +1523,10 @@ namespace DXFImport
 				while(true)
 				{
 					j--;
-					tempx = (float)AlPolygonInitsX[noE-1][j];
-					tempy = (float)AlPolygonInitsY[noE-1][j];
-					tempfx = (float)AlPolygonFinalsX[noE-1][j];
-					tempfy = (float)AlPolygonFinalsY[noE-1][j];
+					tempx = (float)AlPolygonInitsX[lineCount-1][j];
+					tempy = (float)AlPolygonInitsY[lineCount-1][j];
+					tempfx = (float)AlPolygonFinalsX[lineCount-1][j];
+					tempfy = (float)AlPolygonFinalsY[lineCount-1][j];
 					alPolygonInitX.Add(tempx);
 					alPolygonInitY.Add(tempy);
 					alPolygonFinalX.Add(tempfx);
@@ -1538,7 +1538,7 @@ namespace DXFImport
 				alPolygonFinalX.Add(finalX);
 				alPolygonFinalY.Add(finaly);
 				// The style list is filled even when the style has no fill. Its entries are
-				// indexed by element below, so the style must define at least noE elements.
+				// indexed by element below, so the style must define at least lineCount elements.
 				if (MlineStyleFill(mlinestylename,ref backcolor,ref mlineElementStyleList)) 
 				{
 					//draw filled rectangle
@@ -1555,7 +1555,7 @@ namespace DXFImport
 				// last, so this flag depends on that call order.
 				if (curtable.Entry.Mlinestyle.iFlag == 1)
 				{
-					for (i=0;i<noE;i++) 
+					for (i=0;i<lineCount;i++) 
 					{
 						if (((DXFDataStructure.MlineStyleElement)mlineElementStyleList[i]).iEleColor!=COLORLAYER) iRgbColor = ((DXFDataStructure.MlineStyleElement)mlineElementStyleList[i]).iEleRgbColor;
 						else iRgbColor = tempcolor;
@@ -1568,7 +1568,7 @@ namespace DXFImport
 					}
 				}
 				else {
-					for (i=0;i<noE;i++) 
+					for (i=0;i<lineCount;i++) 
 					{
 						if (((DXFDataStructure.MlineStyleElement)mlineElementStyleList[i]).iEleColor!=COLORLAYER) iRgbColor = ((DXFDataStructure.MlineStyleElement)mlineElementStyleList[i]).iEleRgbColor;
 						else iRgbColor = tempcolor;
@@ -1860,8 +1860,8 @@ namespace DXFImport
 			int iRetCode = 0;
 			double dRotAngle = 1.0;
 			double dHeight = 1.0;
-			double dWidth = 1.0;
-			double dVector = 0.0;
+			double dTextSlant = 1.0;
+			double dTextWidth = 0.0;
 			string strTextString = "";
 			string strstyle ="";
 			string strfontname ="";
@@ -1870,14 +1870,14 @@ namespace DXFImport
 			int iColor = 0;
 			int iRgbColor = 0;
 			strstyle = curElement.Data.Attdef.strTextStyle;
-			this.GetStyleAttribute(ref dVector,ref dWidth, ref itextgenflag, ref strfontname, strstyle);
+			this.GetStyleAttribute(ref dTextWidth,ref dTextSlant, ref itextgenflag, ref strfontname, strstyle);
 			iColor = curElement.iRgbColorNumber;
 			dRotAngle = curElement.Data.Attdef.dRotationAngle;
 			dHeight = curElement.Data.Attdef.dHeight;
-			dVector = dVector * curElement.Data.Attdef.dRelXFactor;
-			// dVector carries the style width times the attribute X factor. dWidth is overwritten
-			// with the oblique angle and is not passed on to DrawString.
-			dWidth = curElement.Data.Attdef.dObliqueAngle;
+			dTextWidth = dTextWidth * curElement.Data.Attdef.dRelXFactor;
+			// dTextWidth carries the style width times the attribute X factor. dTextSlant is
+			// overwritten with the oblique angle and is not passed on to DrawString.
+			dTextSlant = curElement.Data.Attdef.dObliqueAngle;
             if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) iRgbColor = curElement.iRgbColorNumber;
             else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) iRgbColor = this.GetColor(COLORLAYER, layername);
             else iRgbColor = curElement.iRgbColorNumber;
@@ -1893,7 +1893,7 @@ namespace DXFImport
 			inY = (float)(inY + 1*dHeight);
 			if(bPreview)
 			{
-                imgPrvw.DrawString(layername, inX + imgPrvw.iOffSetX, inY + imgPrvw.iOffSetY, (float)dVector, (float)dHeight, (float)dHeight, iRgbColor, strTextString, (float)dRotAngle, strfontname);
+                imgPrvw.DrawString(layername, inX + imgPrvw.iOffSetX, inY + imgPrvw.iOffSetY, (float)dTextWidth, (float)dHeight, (float)dHeight, iRgbColor, strTextString, (float)dRotAngle, strfontname);
 			}
 			return iRetCode;
 		}

@@ -185,10 +185,10 @@ namespace DXFImport
 			// since image y grows downward. With fMinX 10, fMaxY 100, a factor of 2 and an offset
 			// of 1, the point (15,40) lands at (11,121).
 			float iLeftPoint	=	iCenterX	-	fMinX;
-			float iRightPoint	=	fMaxY		-	iCenterY;
+			float iTopPoint	=	fMaxY		-	iCenterY;
 
 			topX = iLeftPoint	-	iRadius;
-			topY = iRightPoint	-	iRadius;
+			topY = iTopPoint	-	iRadius;
 
 			iWidth	 = 2*iRadius;
 			iHeight	 = 2*iRadius;
@@ -229,10 +229,10 @@ namespace DXFImport
 			float iHeight;
 			
 			float iLeftPoint	=	iCenterX - fMinX;
-			float iRightPoint	=	fMaxY		-	iCenterY;
+			float iTopPoint	=	fMaxY		-	iCenterY;
 
 			topX	=	iLeftPoint - (iMajorAxisLength/2);
-			topY	=	iRightPoint - (iMinorAxisLength/2);
+			topY	=	iTopPoint - (iMinorAxisLength/2);
 
 			iWidth	=	iMajorAxisLength;
 			iHeight	=	iMinorAxisLength;
@@ -270,7 +270,7 @@ namespace DXFImport
 				// origin, so the rotation below turns it about its own centre. The offset is added
 				// only after it is moved back. Changing this order would rotate the shape about
 				// the image corner.
-				matTransform.Translate(-(float) (iLeftPoint*dAcadToJpgFactorX),-(float) (iRightPoint*dAcadToJpgFactorY));
+				matTransform.Translate(-(float) (iLeftPoint*dAcadToJpgFactorX),-(float) (iTopPoint*dAcadToJpgFactorY));
 				ellipticalPath.Transform(matTransform);
 
 
@@ -287,7 +287,7 @@ namespace DXFImport
 
 // Translate back to original location
 				matTransform.Reset();
-				matTransform.Translate((float)(iLeftPoint*dAcadToJpgFactorX),(float)(iRightPoint*dAcadToJpgFactorY));
+				matTransform.Translate((float)(iLeftPoint*dAcadToJpgFactorX),(float)(iTopPoint*dAcadToJpgFactorY));
 				ellipticalPath.Transform(matTransform);
 
 				
@@ -442,13 +442,13 @@ namespace DXFImport
 			float iWidth;
 			float iHeight;
 			float iLeftPoint	=	(float)lCenterX - (float)fMinX;
-			float iRightPoint	=	(float)fMaxY	-(float)lCenterY;		
+			float iTopPoint	=	(float)fMaxY	-(float)lCenterY;		
 			// A zero radius is raised to 1 so the arc still has a size to scale.
 			if(lRadius==0)
 				lRadius=1;
 
 			topX	=	iLeftPoint - (float)lRadius;
-			topY	=	iRightPoint - (float)lRadius;
+			topY	=	iTopPoint - (float)lRadius;
 	
 			iWidth	=	2*lRadius;
 			iHeight	=	2*lRadius;
@@ -479,8 +479,8 @@ namespace DXFImport
 		public void DrawString(string layername, float lPosX, float lPosY,float textwidth,float textheight, float fontsize, int color, string textstring, float textangle, string fontset)
 		{
 			graphicsPathObject					=	GetGraphicsPathObject(layername);
-			System.Drawing.RectangleF teststr	;
-			teststr								=	new RectangleF();
+			System.Drawing.RectangleF textrect	;
+			textrect								=	new RectangleF();
 			if(fontset == "")
 				fontset = "Arial";
 			Font font;
@@ -502,25 +502,25 @@ namespace DXFImport
 			if((int)font.Size==0)
 				font	=	new Font(fontset, 1);
 			
-			teststr.X		=	(float)(((lPosX	 - fMinX) * dAcadToJpgFactorX) + iOffSetX);
-			teststr.Y		=	(float)((fMaxY - lPosY) * dAcadToJpgFactorY	+iOffSetY);
-			teststr.Height	=	(float)(textheight * dAcadToJpgFactorY)	;
+			textrect.X		=	(float)(((lPosX	 - fMinX) * dAcadToJpgFactorX) + iOffSetX);
+			textrect.Y		=	(float)((fMaxY - lPosY) * dAcadToJpgFactorY	+iOffSetY);
+			textrect.Height	=	(float)(textheight * dAcadToJpgFactorY)	;
 			// The box width is estimated as character count times text height, since no glyph
 			// measurement is done.
-			teststr.Width	=	(float)(textstring.Length * textheight * dAcadToJpgFactorX);	
+			textrect.Width	=	(float)(textstring.Length * textheight * dAcadToJpgFactorX);	
 
 			GraphicsPath tempPath	=	new	GraphicsPath();
-			tempPath.AddString(textstring, font.FontFamily, 0, font.Size, teststr, StringFormat.GenericDefault );
+			tempPath.AddString(textstring, font.FontFamily, 0, font.Size, textrect, StringFormat.GenericDefault );
 			Matrix matTransform = new Matrix();
 			// The text is rotated about its own top-left corner. The angle is negated because
 			// image y points down.
-			matTransform.Translate(-teststr.X,-teststr.Y);
+			matTransform.Translate(-textrect.X,-textrect.Y);
 			tempPath.Transform(matTransform);
 			matTransform.Reset();
 			matTransform.Rotate(-textangle);
 			tempPath.Transform(matTransform);
 			matTransform.Reset();
-			matTransform.Translate(teststr.X,teststr.Y);
+			matTransform.Translate(textrect.X,textrect.Y);
 			tempPath.Transform(matTransform);
 			tempPath.FillMode = FillMode.Winding ;
 			if(tempPath.PointCount != 0)
