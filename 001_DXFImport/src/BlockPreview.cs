@@ -505,7 +505,7 @@ namespace DXFImport
 			curBlockMatrix.matDrawing.TransformPoints(pointsLine);
 			// The preview offset is added after the transform, so it is in preview units and is
 			// not scaled or rotated.
-			DrawLine(layername, ((float)pointsLine[0].X) + iOffSetX, ((float)pointsLine[0].Y) + iOffSetY, ((float)pointsLine[1].X) + iOffSetX,((float)pointsLine[1].Y) + iOffSetY, lClr) ;
+			DrawLine(layername, pointsLine[0].X + iOffSetX, pointsLine[0].Y + iOffSetY, pointsLine[1].X + iOffSetX,pointsLine[1].Y + iOffSetY, lClr) ;
 			// block dimensions
 			curBlockMatrix.matBlock.TransformPoints(pointsLine1);
 			// calculation of block dimentions for inserts only
@@ -562,7 +562,7 @@ namespace DXFImport
 			ftemp2 = (float)(ftemp1*curElement.Data.Ellipse.dRatioMinorToMajor);
 
 			// calculating angle of rotation
-			ftemp3 = (float)Math.Round(Math.Atan((double)(curElement.Data.Ellipse.MajorAxisEndPoint.dyValue/curElement.Data.Ellipse.MajorAxisEndPoint.dxValue))*180/Math.PI);
+			ftemp3 = (float)Math.Round(Math.Atan(curElement.Data.Ellipse.MajorAxisEndPoint.dyValue/curElement.Data.Ellipse.MajorAxisEndPoint.dxValue)*180/Math.PI);
 
 			curBlockMatrix.matDrawing.TransformPoints(pointsCtr);
 
@@ -585,13 +585,13 @@ namespace DXFImport
 
 			if((stheta>0)&&(ctheta>0))
 			{
-				fStartangle =(float)(180+ftemp4);
+				fStartangle = 180+ftemp4;
 			}
 			else
 			{
 				if((stheta>0)&&(ctheta<0) && ctheta < -0.0001)
 				{
-					fStartangle =(float)(360+ftemp4);
+					fStartangle = 360+ftemp4;
 				}
 				else
 				{
@@ -603,7 +603,7 @@ namespace DXFImport
 					{
 						if((stheta<0)&&(stheta < -0.0001) && (ctheta>0))
 						{
-							fStartangle =(float)(180+ftemp4);
+							fStartangle = 180+ftemp4;
 						}
 						else
 						{
@@ -641,17 +641,17 @@ namespace DXFImport
 			stheta = (float)Math.Sin(curElement.Data.Ellipse.dEndParameter);
 			ctheta = (float)Math.Cos(curElement.Data.Ellipse.dEndParameter);
 			// Same mapping as for the start angle, applied to the end parameter.
-			ftemp4 = (float)Math.Round(Math.Atan((double)curElement.Data.Ellipse.dRatioMinorToMajor* stheta/ctheta) *180/Math.PI );
+			ftemp4 = (float)Math.Round(Math.Atan(curElement.Data.Ellipse.dRatioMinorToMajor* stheta/ctheta) *180/Math.PI );
 
 			if((stheta>0)&&(ctheta>0))
 			{
-				fEndangle = (float)(180 + ftemp4);
+				fEndangle = 180 + ftemp4;
 			}
 			else
 			{
 				if((stheta>0)&& (ctheta<0) && ctheta < -0.0001)
 				{
-					fEndangle = (float)(360+ftemp4);
+					fEndangle = 360+ftemp4;
 				}
 				else
 				{
@@ -663,7 +663,7 @@ namespace DXFImport
 					{
 						if((stheta<0)&&(stheta < -0.0001) && (ctheta>0))
 						{
-							fEndangle =(float)(180 + ftemp4);
+							fEndangle = 180 + ftemp4;
 						}
 						else
 						{
@@ -761,7 +761,7 @@ namespace DXFImport
 			// calculation of the bound rect for drawing a circle
 			PointF[] pointsBoundCircle = new PointF[2];
 			curBlockMatrix.matDrawing.TransformPoints(pointsCtr);
-			DrawCircle(layername,((float)pointsCtr[0].X) + iOffSetX, ((float)pointsCtr[0].Y) + iOffSetY,(float)(curElement.Data.Circle.dRadius * (float)Math.Abs(curBlockMatrix.dScalingFactorX)), lClr);
+			DrawCircle(layername,pointsCtr[0].X + iOffSetX, pointsCtr[0].Y + iOffSetY,(float)(curElement.Data.Circle.dRadius * (float)Math.Abs(curBlockMatrix.dScalingFactorX)), lClr);
 
 			// block dimensions
 			// The extents box is the centre plus and minus the radius, transformed corner by
@@ -1063,7 +1063,6 @@ namespace DXFImport
 			PointF[] pBoundingBox = new PointF[2];//for calculating the text bounding box
 			PointF[] pBound = new PointF[2];
 
-			Matrix matrix = new Matrix();
 			// get the strings
 			// 1) text itself
 			txtstyle = curElement.Data.Attdef.strTextStyle;
@@ -1132,25 +1131,22 @@ namespace DXFImport
 			// The y value is moved up by one text height, and the box is roughly one height per
 			// character wide. Example: "ABC" at height 2.5 gives a box 7.5 wide and 2.5 tall.
 			py = py + (float)(1*txtheight);
-			pBoundingBox[0].X = (float)px;
-			pBoundingBox[0].Y = (float)py;
-			pBoundingBox[1].X = (float)px + fttxt.Length*(float)txtheight;
-			pBoundingBox[1].Y = (float)py - (float)txtheight;
-			pBound[0].X = (float)px;
-			pBound[0].Y = (float)py;
-			pBound[1].X = (float) px +  fttxt.Length*(float)txtheight;
-			pBound[1].Y = (float) py - (float) txtheight;
+			pBoundingBox[0].X = px;
+			pBoundingBox[0].Y = py;
+			pBoundingBox[1].X = px + fttxt.Length*(float)txtheight;
+			pBoundingBox[1].Y = py - (float)txtheight;
+			pBound[0].X = px;
+			pBound[0].Y = py;
+			pBound[1].X = px +  fttxt.Length*(float)txtheight;
+			pBound[1].Y = py - (float) txtheight;
 			
 
-			// This is the same matrix object, not a copy, so the transform below uses the caller's
-			// current drawing state.
-			matrix = curBlockMatrix.matDrawing;
-			matrix.TransformPoints(pBoundingBox);
+			curBlockMatrix.matDrawing.TransformPoints(pBoundingBox);
 			
 			// The insert rotation is added so text turns with its block.
 			ftextangle += curBlockMatrix.dAngleOfRotation;
 
-			DrawString(layername, ((float)pBoundingBox[0].X) + iOffSetX , ((float)pBoundingBox[0].Y) + iOffSetY, (float)ftextwidth, (float)txtheight, (float)txtheight, elementscolor, fttxt, (float)ftextangle, fontset);
+			DrawString(layername, pBoundingBox[0].X + iOffSetX , pBoundingBox[0].Y + iOffSetY, (float)ftextwidth, (float)txtheight, (float)txtheight, elementscolor, fttxt, (float)ftextangle, fontset);
 
 			// Only during the image-preview pass is the attribute also recorded, so callers can
 			// redraw it later. Adding the struct to the list boxes a copy, so reusing attrvalue
@@ -1238,21 +1234,21 @@ namespace DXFImport
 				px = (float)(System.Math.Round(curElement.Data.Text.InputPoint.dxValue ));
 				py = (float)(System.Math.Round(curElement.Data.Text.InputPoint.dyValue));
 				py = py + (float)(1*txtheight);
-				pBoundingBox[0].X = (float)px;
-				pBoundingBox[0].Y = (float)py;
-				pBoundingBox[1].X = (float)px + fttxt.Length*(float)txtheight;
-				pBoundingBox[1].Y = (float)py - (float)txtheight;
-				pBound[0].X = (float)px;
-				pBound[0].Y = (float)py;
-				pBound[1].X = (float)px + fttxt.Length*(float)txtheight;
-				pBound[1].Y = (float)py - (float)txtheight;
+				pBoundingBox[0].X = px;
+				pBoundingBox[0].Y = py;
+				pBoundingBox[1].X = px + fttxt.Length*(float)txtheight;
+				pBoundingBox[1].Y = py - (float)txtheight;
+				pBound[0].X = px;
+				pBound[0].Y = py;
+				pBound[1].X = px + fttxt.Length*(float)txtheight;
+				pBound[1].Y = py - (float)txtheight;
 
 				// calculation of the extents
 				// get the center and its two corners
 				curBlockMatrix.matDrawing.TransformPoints(pBoundingBox);
 				// The font height follows the insert's Y scale factor, while the box position
 				// already went through the matrix.
-				DrawString(layername, ((float)pBoundingBox[0].X) + iOffSetX,((float)pBoundingBox[0].Y) + iOffSetY, (float)ftextwidth, (float)txtheight, (float)txtheight*(float)curBlockMatrix.dScalingFactorY, elementscolor,fttxt,(float)ftextangle, fontset);
+				DrawString(layername, pBoundingBox[0].X + iOffSetX,pBoundingBox[0].Y + iOffSetY, (float)ftextwidth, (float)txtheight, (float)txtheight*(float)curBlockMatrix.dScalingFactorY, elementscolor,fttxt,(float)ftextangle, fontset);
 				// block dimensions
 				curBlockMatrix.matBlock.TransformPoints(pBound);
 				// calculation of block dimentions for inserts only
@@ -1398,19 +1394,19 @@ namespace DXFImport
 
                         txtcolor = Color.FromArgb(c_table[tempcolor].iRedno, c_table[tempcolor].iGreenno, c_table[tempcolor].iBlueno).ToArgb();
 						
-                        pBoundingBox[0].X = (float)px;
-                        pBoundingBox[0].Y = (float)py;
-                        pBoundingBox[1].X = (float)px + fttxt.Length*(float)ftextheight;
-                        pBoundingBox[1].Y = (float)py - (float)ftextheight;
-                        pBound[0].X = (float)px;
-                        pBound[0].Y = (float)py;
-                        pBound[1].X = (float)px + fttxt.Length*(float)ftextheight;
-                        pBound[1].Y = (float)py - (float)ftextheight;
+                        pBoundingBox[0].X = px;
+                        pBoundingBox[0].Y = py;
+                        pBoundingBox[1].X = px + fttxt.Length*(float)ftextheight;
+                        pBoundingBox[1].Y = py - (float)ftextheight;
+                        pBound[0].X = px;
+                        pBound[0].Y = py;
+                        pBound[1].X = px + fttxt.Length*(float)ftextheight;
+                        pBound[1].Y = py - (float)ftextheight;
 
 						// calculation of the extents
 						// get the center and its two corners
 						curBlockMatrix.matDrawing.TransformPoints(pBoundingBox);
-						DrawString(layername, ((float)pBoundingBox[0].X + iOffSetX), ((float)pBoundingBox[0].Y + iOffSetY), (float)ftextwidth, (float)ftextheight, (float)ftextheight*(float)curBlockMatrix.dScalingFactorY, txtcolor, retstr, (float)ftextangle, fontset);
+						DrawString(layername, (pBoundingBox[0].X + iOffSetX), (pBoundingBox[0].Y + iOffSetY), (float)ftextwidth, (float)ftextheight, (float)ftextheight*(float)curBlockMatrix.dScalingFactorY, txtcolor, retstr, (float)ftextangle, fontset);
                         // Truncated to whole units, so a height of 2.5 carries forward as 2.
                         lastsegstrheight = (int)(ftextheight*1.0);
 						lastsegstrwidth=(int)(ftextheight*retstr.Length);
@@ -1558,21 +1554,21 @@ namespace DXFImport
 
                     txtcolor = Color.FromArgb(c_table[tempcolor].iRedno, c_table[tempcolor].iGreenno, c_table[tempcolor].iBlueno).ToArgb();
 
-                    pBoundingBox[0].X = (float)px;
-                    pBoundingBox[0].Y = (float)py;
-                    pBoundingBox[1].X = (float)px + fttxt.Length*(float)ftextheight;
-                    pBoundingBox[1].Y = (float)py - (float)ftextheight;
-                    pBound[0].X = (float)px;
-                    pBound[0].Y = (float)py;
-                    pBound[1].X = (float)px + fttxt.Length*(float)ftextheight;
-                    pBound[1].Y = (float)py - (float)ftextheight;
+                    pBoundingBox[0].X = px;
+                    pBoundingBox[0].Y = py;
+                    pBoundingBox[1].X = px + fttxt.Length*(float)ftextheight;
+                    pBoundingBox[1].Y = py - (float)ftextheight;
+                    pBound[0].X = px;
+                    pBound[0].Y = py;
+                    pBound[1].X = px + fttxt.Length*(float)ftextheight;
+                    pBound[1].Y = py - (float)ftextheight;
 
 					// calculation of the extents
 					// get the center and its two corners
 					curBlockMatrix.matDrawing.TransformPoints(pBoundingBox);
 					// Unlike the segments above, this final segment passes width, height and angle
 					// truncated to whole numbers, so 2.5 becomes 2.
-					DrawString(layername,((float)pBoundingBox[0].X + iOffSetX), ((float)pBoundingBox[0].Y + iOffSetY), (int)ftextwidth, (int)ftextheight, (int)ftextheight*(float)curBlockMatrix.dScalingFactorY, txtcolor, retstr, (int)ftextangle, fontset);
+					DrawString(layername,(pBoundingBox[0].X + iOffSetX), (pBoundingBox[0].Y + iOffSetY), (int)ftextwidth, (int)ftextheight, (int)ftextheight*(float)curBlockMatrix.dScalingFactorY, txtcolor, retstr, (int)ftextangle, fontset);
 					lastsegstrheight = (int)(ftextheight*1.0);
 					lastsegstrwidth=(int)(ftextheight*retstr.Length);
 					retstr="";
@@ -1652,10 +1648,7 @@ namespace DXFImport
                 curVertex = (DXFDataStructure.Vertex)curElement.Data.Polyline.VertexList[vertexcounter];
                 if (polyflag == 1)
                 {
-                    DXFDataStructure.Vertex ctemp;
-                    ctemp = new DXFDataStructure.Vertex();
-                    ctemp = curVertex;
-                    curElement.Data.Polyline.VertexList.Add(ctemp);
+                    curElement.Data.Polyline.VertexList.Add(curVertex);
                     curElement.Data.Polyline.iPolylineflg = 0;
                 }
             }
@@ -1980,10 +1973,10 @@ namespace DXFImport
                         // (5,5), miter (0,1), parameters 2 and 0 give (5,7).
                         currentx = (float)((pastx + (miterDirectionVector.dxValue * curMlineElement.dParameter[0] + curMlineElement.dParameter[1])) * xScale);
                         currenty = (float)((pasty + (miterDirectionVector.dyValue * curMlineElement.dParameter[0] + curMlineElement.dParameter[1])) * yScale);
-                        pointsbound[0].X = (float)currentx;
-                        pointsbound[0].Y = (float)currenty;
-                        pointsbound2[lineindex].X = (float)currentx;
-                        pointsbound2[lineindex].Y = (float)currenty;
+                        pointsbound[0].X = currentx;
+                        pointsbound[0].Y = currenty;
+                        pointsbound2[lineindex].X = currentx;
+                        pointsbound2[lineindex].Y = currenty;
                         curBlockMatrix.matDrawing.TransformPoints(pointsbound);
 
                         PointsArray_x[lineindex].Add(pointsbound[0].X + iOffSetX);
@@ -2144,14 +2137,14 @@ namespace DXFImport
 			startAngle = (float)curElement.Data.Arc.dStartAngle;
 			endAngle = (float)curElement.Data.Arc.dEndAngle;
 
-			points[0].X = (float)cx;
-			points[0].Y = (float)cy;
+			points[0].X = cx;
+			points[0].Y = cy;
 			points[1].X = (float)curElement.Data.Arc.dRadius;
 			points[1].Y = (float)curElement.Data.Arc.dRadius;
             
 			// calculation of the extents
-			points1[0].X = (float)cx;
-			points1[0].Y = (float)cy;
+			points1[0].X = cx;
+			points1[0].Y = cy;
 			points1[1].X = (float)curElement.Data.Arc.dRadius;
 			points1[1].Y = (float)curElement.Data.Arc.dRadius;
 			// The extents are computed before drawing, from the transformed centre plus and minus
@@ -2179,7 +2172,7 @@ namespace DXFImport
 
 			if(curBlockMatrix.dScalingFactorX > 0)
 			{
-				DrawArc(layername, ((float)points[0].X) + iOffSetX, ((float)points[0].Y) + iOffSetY,
+				DrawArc(layername, points[0].X + iOffSetX, points[0].Y + iOffSetY,
 					radius, startAngle + (float)curBlockMatrix.dAngleOfRotation, endAngle + (float)curBlockMatrix.dAngleOfRotation,
 					elementscolor);
 			}
@@ -2187,7 +2180,7 @@ namespace DXFImport
 			{
 				// A negative X scale mirrors the arc, so the angles are negated, swapped and
 				// turned by 180. Example: a 0..90 arc mirrored with no rotation becomes 90..180.
-				DrawArc(layername, ((float)points[0].X) + iOffSetX, ((float)points[0].Y) + iOffSetY,
+				DrawArc(layername, points[0].X + iOffSetX, points[0].Y + iOffSetY,
 					radius,-endAngle + (float)curBlockMatrix.dAngleOfRotation+180, -startAngle + (float)curBlockMatrix.dAngleOfRotation+180,
 					elementscolor);
 			}
@@ -2271,7 +2264,7 @@ namespace DXFImport
 			// The first element of every block node is its BLOCK header, and its name is what the
 			// search compares against.
 			curBlock = (DXFDataStructure.BlockNode)listBlockNodes[blockindex];
-			curElement = (DXFDataStructure.DXFElement)(((DXFDataStructure.BlockNode)curBlock).ElementNodeList[0]);
+			curElement = (DXFDataStructure.DXFElement)curBlock.ElementNodeList[0];
 			while(blockindex != listBlockNodes.Count && blockName != curElement.Data.Block.strBlockName)
 			{
 				blockindex++;
@@ -2283,7 +2276,7 @@ namespace DXFImport
 				curBlock = (DXFDataStructure.BlockNode)listBlockNodes[blockindex];
 				if(!(blockindex == listBlockNodes.Count))
 				{
-					curElement = (DXFDataStructure.DXFElement)(((DXFDataStructure.BlockNode)curBlock).ElementNodeList[0]);
+					curElement = (DXFDataStructure.DXFElement)curBlock.ElementNodeList[0];
 				}
 			}
 			// to get the block element nodes of inserted block
@@ -2326,21 +2319,21 @@ namespace DXFImport
 							// scaled, then translated to the insertion point. A negative X scale
 							// uses 360 − rot so the mirrored rotation turns the right way; rot
 							// keeps that angle for the extents matrix and for undoing both.
-							curBlockMatrix.matDrawing.Translate((float)cx, (float)cy);
+							curBlockMatrix.matDrawing.Translate(cx, cy);
 							curBlockMatrix.matDrawing.Scale((float)xScaleTotal, (float)yScaleTotal);
 							curBlockMatrix.matDrawing.Rotate((float)360.0 - rot);
 							rot = 360 - rot;
 						}
 						else
 						{
-							curBlockMatrix.matDrawing.Translate((float)cx, (float)cy);
+							curBlockMatrix.matDrawing.Translate(cx, cy);
 							curBlockMatrix.matDrawing.Scale((float)xScaleTotal, (float)yScaleTotal);
 							curBlockMatrix.matDrawing.Rotate(rot);
 						}
 					}
 					else
 					{
-						curBlockMatrix.matDrawing.Translate((float)cx, (float)cy);
+						curBlockMatrix.matDrawing.Translate(cx, cy);
 						curBlockMatrix.matDrawing.Scale((float)xScaleTotal, (float)yScaleTotal);
 						curBlockMatrix.matDrawing.Rotate(rot);
 					}
@@ -2350,10 +2343,10 @@ namespace DXFImport
 					{
 						// The extents matrix is only extended for nested inserts, with the same
 						// (possibly mirrored) angle as the drawing matrix.
-						curBlockMatrix.matBlock.Translate((float)cx, (float)cy);
+						curBlockMatrix.matBlock.Translate(cx, cy);
 						curBlockMatrix.matBlock.Scale((float)xScaleTotal, (float)yScaleTotal);
 						curBlockMatrix.matBlock.Rotate(rot);
-						curBlockMatrix.dAngleOfRotationForArc += (float)rot;
+						curBlockMatrix.dAngleOfRotationForArc += rot;
 
 					}
 					// Starts at 1 to skip the BLOCK header.
@@ -2367,7 +2360,7 @@ namespace DXFImport
 						// extents.
 						lInBlock++;
 						// to get the next element after a insert
-						curElement = (DXFDataStructure.DXFElement)(((DXFDataStructure.BlockNode)curBlock).ElementNodeList[i]);
+						curElement = (DXFDataStructure.DXFElement)curBlock.ElementNodeList[i];
 						while(!(i == curBlock.ElementNodeList.Count))
 						{
 							// ATTDEF elements use the parent snapshot. Everything else uses the
@@ -2383,9 +2376,9 @@ namespace DXFImport
 							curBlock = curBlockNode;
 
 							i++;
-							if(i < ((DXFDataStructure.BlockNode)curBlock).ElementNodeList.Count)
+							if(i < curBlock.ElementNodeList.Count)
 							{
-								curElement = (DXFDataStructure.DXFElement)(((DXFDataStructure.BlockNode)curBlock).ElementNodeList[i]);
+								curElement = (DXFDataStructure.DXFElement)curBlock.ElementNodeList[i];
 							}
 							else
 							{
@@ -2399,14 +2392,14 @@ namespace DXFImport
 					// reverse the scaling from current object on fly 
 					curBlockMatrix.matDrawing.Rotate(-rot);
 					curBlockMatrix.matDrawing.Scale((float)(1 / xScaleTotal), (float)(1 / yScaleTotal));
-					curBlockMatrix.matDrawing.Translate((float)-cx, (float)-cy);
+					curBlockMatrix.matDrawing.Translate(-cx, -cy);
 
 					// block dimensions, extended for nested inserts only
 					if(lInBlock > 0)
 					{
 						curBlockMatrix.matBlock.Rotate(-rot);
 						curBlockMatrix.matBlock.Scale((float)(1 / xScaleTotal), (float)(1 / yScaleTotal));
-						curBlockMatrix.matBlock.Translate((float)-cx, (float)-cy);
+						curBlockMatrix.matBlock.Translate(-cx, -cy);
 					}
 
 					curBlockMatrix.dScalingFactorX /= xScaleTotal;
@@ -2458,10 +2451,10 @@ namespace DXFImport
 						PointsSection[1].X = (float)curBlockMatrix.dMinX;
 						PointsSection[1].Y = (float)curBlockMatrix.dMinY;
 
-						((DXFDataStructure.DXFElement)(((DXFDataStructure.BlockNode)curBlock).ElementNodeList[0])).Data.Block.dMaxX = PointsSection[0].X;
-						((DXFDataStructure.DXFElement)(((DXFDataStructure.BlockNode)curBlock).ElementNodeList[0])).Data.Block.dMinX = PointsSection[1].X;
-						((DXFDataStructure.DXFElement)(((DXFDataStructure.BlockNode)curBlock).ElementNodeList[0])).Data.Block.dMaxY = PointsSection[0].Y;
-						((DXFDataStructure.DXFElement)(((DXFDataStructure.BlockNode)curBlock).ElementNodeList[0])).Data.Block.dMinY = PointsSection[1].Y;
+						((DXFDataStructure.DXFElement)curBlock.ElementNodeList[0]).Data.Block.dMaxX = PointsSection[0].X;
+						((DXFDataStructure.DXFElement)curBlock.ElementNodeList[0]).Data.Block.dMinX = PointsSection[1].X;
+						((DXFDataStructure.DXFElement)curBlock.ElementNodeList[0]).Data.Block.dMaxY = PointsSection[0].Y;
+						((DXFDataStructure.DXFElement)curBlock.ElementNodeList[0]).Data.Block.dMinY = PointsSection[1].Y;
 
 				}
 				else
@@ -2573,8 +2566,8 @@ namespace DXFImport
 			}
 			else if(colnumber == COLORBLOCK) // for byblock color
 			{
-				colnumber = ((DXFDataStructure.DXFElement)(curBlock.ElementNodeList[0])).iColorNumber;
-				return ((DXFDataStructure.DXFElement)(curBlock.ElementNodeList[0])).iRgbColorNumber;
+				colnumber = ((DXFDataStructure.DXFElement)curBlock.ElementNodeList[0]).iColorNumber;
+				return ((DXFDataStructure.DXFElement)curBlock.ElementNodeList[0]).iRgbColorNumber;
 			}
 			return 0;
 		}
@@ -2605,10 +2598,10 @@ namespace DXFImport
 			float tMaxY = float.MinValue;
 			for(int i = 0; i < pointsBoundArray.Length; i++)
 			{
-				tMinX = (float)Math.Min(tMinX, ((float)PointsboundarrayX[i]));
-				tMaxX = (float)Math.Max(tMaxX, ((float)PointsboundarrayX[i]));
-				tMinY = (float)Math.Min(tMinY, ((float)PointsboundarrayY[i]));
-				tMaxY = (float)Math.Max(tMaxY, ((float)PointsboundarrayY[i]));
+				tMinX = Math.Min(tMinX, ((float)PointsboundarrayX[i]));
+				tMaxX = Math.Max(tMaxX, ((float)PointsboundarrayX[i]));
+				tMinY = Math.Min(tMinY, ((float)PointsboundarrayY[i]));
+				tMaxY = Math.Max(tMaxY, ((float)PointsboundarrayY[i]));
 			}
 			if((float)curBlockMatrix.dMinX > tMinX)
 			{

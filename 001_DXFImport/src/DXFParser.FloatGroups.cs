@@ -25,7 +25,7 @@ namespace DXFImport
                 // entry.
                 typeValue = double.Parse(buffer, System.Globalization.CultureInfo.InvariantCulture);
             }
-            catch (Exception err)
+            catch (Exception)
             {
                 // Callers can only tell a bad value from a stored one by this -1. Every path after
                 // the parse returns 0, even when the group code or the state is not handled.

@@ -25,8 +25,7 @@ namespace DXFImport
 					// Group 0 always names a structural keyword or an entity kind, so it is the
 					// only code that can change the parser state before any data for the new
 					// object is read.
-					int	srcret = IsToken( buffer );
-					ret = srcret;
+					ret = IsToken( buffer );
 					break;
 				case 1:		//关于字符类型的数据处理
 				{

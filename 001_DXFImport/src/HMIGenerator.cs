@@ -313,15 +313,15 @@ namespace DXFImport
 				// larger span, X here. Equal extents give a zero span and an infinite factor.
 				jpgxmax = extxmax - extxmin;
 				jpgymax = extymax - extymin;
-				imgPrvw.dAcadToJpgFactorX = imgPrvw.iPreviewXMaxSize / (double)jpgxmax;
-				imgPrvw.dAcadToJpgFactorY = imgPrvw.iPreviewYMaxSize / (double)jpgymax;
+				imgPrvw.dAcadToJpgFactorX = imgPrvw.iPreviewXMaxSize / jpgxmax;
+				imgPrvw.dAcadToJpgFactorY = imgPrvw.iPreviewYMaxSize / jpgymax;
 				if (jpgxmax > jpgymax) 
 				{
-					imgPrvw.dAcadToJpgFactorCommon = imgPrvw.iPreviewXMaxSize / (double)jpgxmax;
+					imgPrvw.dAcadToJpgFactorCommon = imgPrvw.iPreviewXMaxSize / jpgxmax;
 				}
 				else
 				{
-					imgPrvw.dAcadToJpgFactorCommon = imgPrvw.iPreviewYMaxSize / (double)jpgymax;
+					imgPrvw.dAcadToJpgFactorCommon = imgPrvw.iPreviewYMaxSize / jpgymax;
 				}
 				imgPrvw.iImageWidth = imgPrvw.iPreviewXMaxSize;
 				imgPrvw.iImageHeight = imgPrvw.iPreviewYMaxSize;				
@@ -542,7 +542,7 @@ namespace DXFImport
 				// Atan of dy/dx only yields -90 to 90. The branches below add 180 when dx is
 				// negative, so (-1,1) gives -45 + 180 = 135. When dx is 0 the division gives plus
 				// or minus infinity and atan gives plus or minus 90 with no adjustment.
-				angle = (float)Math.Round(Math.Atan((double)(curElement.Data.Ellipse.MajorAxisEndPoint.dyValue / curElement.Data.Ellipse.MajorAxisEndPoint.dxValue)) *  180 / Math.PI);
+				angle = (float)Math.Round(Math.Atan(curElement.Data.Ellipse.MajorAxisEndPoint.dyValue / curElement.Data.Ellipse.MajorAxisEndPoint.dxValue) *  180 / Math.PI);
 				if((curElement.Data.Ellipse.MajorAxisEndPoint.dyValue> 0)&&(curElement.Data.Ellipse.MajorAxisEndPoint.dxValue> 0))
 				{
 				}
@@ -604,7 +604,7 @@ namespace DXFImport
 				ctheta = (float)Math.Cos(curElement.Data.Ellipse.dEndParameter);
 						
 				// Same mapping for the end parameter. The result is passed as the sweep argument.
-				x1 = (float)Math.Round(Math.Atan((double)curElement.Data.Ellipse.dRatioMinorToMajor*stheta/ctheta) * 180 / Math.PI);
+				x1 = (float)Math.Round(Math.Atan(curElement.Data.Ellipse.dRatioMinorToMajor*stheta/ctheta) * 180 / Math.PI);
 					
 			    if(stheta > 0 && ctheta > 0) 
 				{
@@ -640,7 +640,7 @@ namespace DXFImport
 				}
 
 				imgPrvw.DrawEllipse(layername, (float)curElement.Data.Ellipse.Center.dxValue + imgPrvw.iOffSetX,
-					(float)curElement.Data.Ellipse.Center.dyValue + imgPrvw.iOffSetY, (float)width , (float)height,angle,startAngle,sweepAngle, iColor);
+					(float)curElement.Data.Ellipse.Center.dyValue + imgPrvw.iOffSetY, width , height,angle,startAngle,sweepAngle, iColor);
 			}
 			return iRetCode;
 		}
@@ -664,7 +664,7 @@ namespace DXFImport
 			{
 				// A point is drawn as a circle of near-zero radius, so it has a location and
 				// colour but no visible size.
-				imgPrvw.DrawCircle(layername, (float)inPointX, (float)inPointY, 0.000001f, iRgbColorNum);
+				imgPrvw.DrawCircle(layername, inPointX, inPointY, 0.000001f, iRgbColorNum);
 			}
 			return iRetCode;					
 		}
@@ -1264,8 +1264,8 @@ namespace DXFImport
 								// an arc point of (1,-1).
 								cX =(float)((curVertex1.Location.dxValue + curVertex2.Location.dxValue)/2);
 								cY =(float)((curVertex1.Location.dyValue + curVertex2.Location.dyValue)/2);
-								halfchord.dxValue = (double)curVertex2.Location.dxValue - (double)cX;
-								halfchord.dyValue = (double)curVertex2.Location.dyValue - (double)cY;
+								halfchord.dxValue = curVertex2.Location.dxValue - cX;
+								halfchord.dyValue = curVertex2.Location.dyValue - cY;
 								bulgeoffset.dxValue = halfchord.dyValue;
 								bulgeoffset.dyValue =  - halfchord.dxValue;
 								bulgeoffset.dxValue =bulgeoffset.dxValue *  curVertex.dAusbuchtung;
@@ -1283,8 +1283,8 @@ namespace DXFImport
 								float y3=0;
 								x1 =(float)curVertex1.Location.dxValue;
 								y1 =(float)curVertex1.Location.dyValue;
-								x2 =(float)cX;
-								y2 =(float)cY;
+								x2 =cX;
+								y2 =cY;
 								x3 =(float)curVertex2.Location.dxValue;
 								y3 =(float)curVertex2.Location.dyValue;
 								// tmpc is twice the signed area of the triangle formed by the
@@ -1430,7 +1430,6 @@ namespace DXFImport
 
 			ArrayList mlineElementStyleList=new ArrayList() ;
 			mlinestylename = curElement.Data.MLine.strStylename;
-			dPlinewidth = (double) 1.0;
             if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
                 iRgbColor = curElement.iRgbColorNumber;
             else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
@@ -1439,7 +1438,7 @@ namespace DXFImport
                 iRgbColor = curElement.iRgbColorNumber;
 
 			int iFlag;
-			iFlag = (int)curElement.Data.MLine.iFlag;
+			iFlag = curElement.Data.MLine.iFlag;
 			for (i=0;i<lineCount;i++) 
 			{
 				AlPolygonInitsX[i] = new System.Collections.ArrayList();
@@ -1714,7 +1713,7 @@ namespace DXFImport
 			// A non-zero element colour overrides the colour passed in. The preview draws the
 			// block at scale 1 and takes its block and table lists from this parser.
 			if(curElement.iColorNumber != 0) rgbcol = curElement.iRgbColorNumber;
-			imgPrvw.curElement = (DXFDataStructure.DXFElement)curElement;
+			imgPrvw.curElement = curElement;
 			imgPrvw.listBlockNodes = listBlockNodes;
 			imgPrvw.listTableNodes = listTableNodes;
 			BlockPreview.MatrixStructure oMatrix = new BlockPreview.MatrixStructure();

@@ -369,8 +369,8 @@ namespace DXFImport
 
 			while(i!=oXCoord.Count)
 			{
-				Point[i].X=(float)(((float)(double.Parse( oXCoord[i].ToString() ))-(float)fMinX)*dAcadToJpgFactorX)+ iOffSetX;
-				Point[i].Y=(float)(( (float)fMaxY - (float)(double.Parse(oYCoord[i].ToString()) ) ) * dAcadToJpgFactorY)+iOffSetY;
+				Point[i].X=(float)(((float)(double.Parse( oXCoord[i].ToString() ))-fMinX)*dAcadToJpgFactorX)+ iOffSetX;
+				Point[i].Y=(float)(( fMaxY - (float)(double.Parse(oYCoord[i].ToString()) ) ) * dAcadToJpgFactorY)+iOffSetY;
 				i++;
 			}
 			GraphicsPath tempPath	=	new	GraphicsPath();
@@ -387,8 +387,8 @@ namespace DXFImport
 			PointF[] Point			=	new PointF[oXCoord.Count];
 			while(i!=oXCoord.Count)
 			{
-				Point[i].X			=	(float)(((float)(double.Parse( oXCoord[i].ToString() ))-(float)fMinX)*dAcadToJpgFactorX)+ iOffSetX;
-				Point[i].Y			=	(float)(( (float)fMaxY - (float)(double.Parse(oYCoord[i].ToString()) ) ) * dAcadToJpgFactorY)+iOffSetY;
+				Point[i].X			=	(float)(((float)(double.Parse( oXCoord[i].ToString() ))-fMinX)*dAcadToJpgFactorX)+ iOffSetX;
+				Point[i].Y			=	(float)(( fMaxY - (float)(double.Parse(oYCoord[i].ToString()) ) ) * dAcadToJpgFactorY)+iOffSetY;
 				i++;
 			}
 		
@@ -418,19 +418,19 @@ namespace DXFImport
 			{
 				// The points are passed to DrawLine, which applies the shift, flip, scale and
 				// offset again after the offset added here.
-				DrawLine(layername, (float)x1+iOffSetX, (float)y1+iOffSetY, (float)x2+iOffSetX, (float)y2+iOffSetY, color);
+				DrawLine(layername, x1+iOffSetX, y1+iOffSetY, x2+iOffSetX, y2+iOffSetY, color);
 			}
 			if(!((iFlag&0x2)==2))
 			{
-				DrawLine(layername, (float)x2+iOffSetX, (float)y2+iOffSetY, (float)x3+iOffSetX, (float)y3+iOffSetY, color);
+				DrawLine(layername, x2+iOffSetX, y2+iOffSetY, x3+iOffSetX, y3+iOffSetY, color);
 			}
 			if(!((iFlag&0x4)==4))
 			{
-				DrawLine(layername, (float)x3+iOffSetX, (float)y3+iOffSetY, (float)x4+iOffSetX, (float)y4+iOffSetY, color);
+				DrawLine(layername, x3+iOffSetX, y3+iOffSetY, x4+iOffSetX, y4+iOffSetY, color);
 			}
 			if(!((iFlag&0x8)==8))
 			{
-				DrawLine(layername, (float)x4+iOffSetX, (float)y4+iOffSetY, (float)x1+iOffSetX, (float)y1+iOffSetY, color);
+				DrawLine(layername, x4+iOffSetX, y4+iOffSetY, x1+iOffSetX, y1+iOffSetY, color);
 			}
 		}
 
@@ -441,14 +441,14 @@ namespace DXFImport
 			float topY;
 			float iWidth;
 			float iHeight;
-			float iLeftPoint	=	(float)lCenterX - (float)fMinX;
-			float iTopPoint	=	(float)fMaxY	-(float)lCenterY;		
+			float iLeftPoint	=	lCenterX - fMinX;
+			float iTopPoint	=	fMaxY	-lCenterY;		
 			// A zero radius is raised to 1 so the arc still has a size to scale.
 			if(lRadius==0)
 				lRadius=1;
 
-			topX	=	iLeftPoint - (float)lRadius;
-			topY	=	iTopPoint - (float)lRadius;
+			topX	=	iLeftPoint - lRadius;
+			topY	=	iTopPoint - lRadius;
 	
 			iWidth	=	2*lRadius;
 			iHeight	=	2*lRadius;
@@ -468,8 +468,8 @@ namespace DXFImport
 					(float)(topY	*	dAcadToJpgFactorY	+	iOffSetY),
 					(float)(iWidth	*	dAcadToJpgFactorX),
 					(float)(iHeight	*	dAcadToJpgFactorY),
-					-(float)lEndAngle,
-					(float)((lEndAngle-lBeginAngle<0)?(lEndAngle-lBeginAngle + 360):(lEndAngle-lBeginAngle))
+					-lEndAngle,
+					((lEndAngle-lBeginAngle<0)?(lEndAngle-lBeginAngle + 360):(lEndAngle-lBeginAngle))
 					);
 			}
 			if(tempPath.PointCount != 0)
@@ -563,8 +563,7 @@ namespace DXFImport
 					penObject				=	new Pen(info.colLayerColor);
 
 
-					GraphicsPath gPath	 = new GraphicsPath();
-					gPath=(GraphicsPath)	info.graphicsPathObject.Clone();
+					GraphicsPath gPath	 = (GraphicsPath)	info.graphicsPathObject.Clone();
 
 					gPath.Transform(matTransform);
 
@@ -601,8 +600,7 @@ namespace DXFImport
 			{
 				penObject			=	new Pen(info.colLayerColor);
 
-				GraphicsPath gPath	 = new GraphicsPath();
-				gPath=(GraphicsPath)	info.graphicsPathObject.Clone();
+				GraphicsPath gPath	 = (GraphicsPath)	info.graphicsPathObject.Clone();
 				graphicsObject.DrawPath(penObject,gPath);
 				gPath.Dispose();
 				penObject.Dispose();
@@ -666,8 +664,7 @@ namespace DXFImport
 					currbmpImgObject		=	new Bitmap((int)(oInfo.iImageWidth *fZoomValue),(int)(oInfo.iImageHeight *fZoomValue));
 					graphicsObject			=	Graphics.FromImage(currbmpImgObject);
 					penObject				=	new Pen(oInfo.colLayerColor);
-					GraphicsPath gPath	 = new GraphicsPath();
-					gPath=(GraphicsPath)	oInfo.graphicsPathObject.Clone();
+					GraphicsPath gPath	 = (GraphicsPath)	oInfo.graphicsPathObject.Clone();
 					gPath.Transform(matTransform);
 					graphicsObject.DrawPath(penObject,gPath);
 					
@@ -679,7 +676,7 @@ namespace DXFImport
 						if(imageinfo.strLayername ==layername)
 						{
 							strFilename = imageinfo.strFilename;
-							break;;
+							break;
 						}
 					}
 
