@@ -28,6 +28,7 @@ namespace DXFImport
 
 		// BlockPreview holds the colour table and the special colour numbers; the parser uses the same ones.
 		public const int COLORLAYER = BlockPreview.COLORLAYER;
+		public const int COLORBLOCK = BlockPreview.COLORBLOCK;
 		public DXFDataStructure.ColorTable_str[] c_table { get { return BlockPreview.c_table; } }
 
 		public states status;

@@ -468,8 +468,8 @@ namespace DXFImport
 			// Inside a block, colour 0 and COLORLAYER both take the layer colour. Any other
 			// element colour is used as stored. At top level the stored RGB value is always used.
 			// The same rule is repeated in each Make method.
-			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) rgbColor = curElement.iRgbColorNumber;
-			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) rgbColor = GetColor(COLORLAYER,layername);
+			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK) rgbColor = curElement.iRgbColorNumber;
+			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK)) rgbColor = GetColor(COLORLAYER,layername);
 			else rgbColor = curElement.iRgbColorNumber;
 			strLineType = curElement.strLineTypeName;
 			layername = curElement.strLayerName;
@@ -493,8 +493,8 @@ namespace DXFImport
 			int iColorNum = 0;
 			string strLinetype;
 
-			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) iColorNum = curElement.iRgbColorNumber;
-			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) iColorNum = GetColor(COLORLAYER,layername);
+			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK) iColorNum = curElement.iRgbColorNumber;
+			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK)) iColorNum = GetColor(COLORLAYER,layername);
 			else iColorNum = curElement.iRgbColorNumber;
 			strLinetype = curElement.strLineTypeName;
 			layername = curElement.strLayerName;
@@ -520,9 +520,9 @@ namespace DXFImport
 			float angle =0;
 			float startAngle=0;
 			float sweepAngle=0;
-			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) 
+			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK) 
 				iColor = curElement.iRgbColorNumber;
-			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK))
 				iColor = GetColor(COLORLAYER,layername);
 			else
 				iColor = curElement.iRgbColorNumber;
@@ -649,9 +649,9 @@ namespace DXFImport
 			int iRetCode = 0;
 			int iRgbColorNum = 0;
 			float inPointX, inPointY;
-			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) 
+			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK) 
 				iRgbColorNum = curElement.iRgbColorNumber;
-			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) 
+			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK)) 
 				iRgbColorNum = GetColor(COLORLAYER,layername);
 			else
 				iRgbColorNum = curElement.iRgbColorNumber;
@@ -678,9 +678,9 @@ namespace DXFImport
 			float inEdgex =0;
 			float inEdgey =0;
 			int iRgbColor = 0;
-			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) 
+			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK) 
 				iRgbColor = curElement.iRgbColorNumber;
-			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) 
+			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK)) 
 				iRgbColor = GetColor(COLORLAYER,layername);
 			else
 				iRgbColor = curElement.iRgbColorNumber;
@@ -742,8 +742,8 @@ namespace DXFImport
             float inEdgex = 0;
             float inEdgey = 0;
             int iRgbColor = 0;
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) iRgbColor = curElement.iRgbColorNumber;
-            else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) iRgbColor = GetColor(COLORLAYER, layername);
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK) iRgbColor = curElement.iRgbColorNumber;
+            else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK)) iRgbColor = GetColor(COLORLAYER, layername);
             else iRgbColor = curElement.iRgbColorNumber;
 
             inEdgex = (float)(curElement.Data.Trace.FirstEdge.dxValue * xScale) + imgPrvw.iOffSetX;
@@ -799,9 +799,9 @@ namespace DXFImport
 			float inEdgex=0,inEdgey=0;
 			int iRgbColor = 0;
 			string strLinetype;
-			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) 
+			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK) 
 				iRgbColor = curElement.iRgbColorNumber;
-			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) 
+			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK)) 
 				iRgbColor = GetColor(COLORLAYER,layername);
 			else
 				iRgbColor = curElement.iRgbColorNumber;
@@ -865,9 +865,9 @@ namespace DXFImport
             strstyle = curElement.Data.Text.strTextStyle;
             this.GetStyleAttribute(ref dTextWidth, ref dTextSlant, ref itextgenflag, ref strfontname, strstyle);
             this.GetTextAttribute(ref iColor, ref dRotAngle, ref dHeight, ref dTextWidth, ref dTextSlant);
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK)
                 iRgbColor = curElement.iRgbColorNumber;
-            else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK))
                 iRgbColor = this.GetColor(COLORLAYER, layername);
             else
                 iRgbColor = curElement.iRgbColorNumber;
@@ -926,8 +926,8 @@ namespace DXFImport
 			this.GetStyleAttribute(ref dTextWidth, ref dTextSlant, ref itextgenflag, ref strfontname,strstyle);
 			this.GetMultilineTextAttribute(ref iColor, ref dRotAngle, ref textheight, ref dTextWidth, ref dTextSlant);
 			dInitialHeight = textheight;
-			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) iRgbColor = curElement.iRgbColorNumber;
-			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) iRgbColor = this.GetColor(COLORLAYER,layername);
+			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK) iRgbColor = curElement.iRgbColorNumber;
+			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK)) iRgbColor = this.GetColor(COLORLAYER,layername);
 			else iRgbColor = curElement.iRgbColorNumber;
 			inX = (float)curElement.Data.MText.InputPoint.dxValue;
 			inY = (float)curElement.Data.MText.InputPoint.dyValue;
@@ -1172,8 +1172,8 @@ namespace DXFImport
 			int iColor = 0;
 			int iRgbColor = 0;
 
-			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) iRgbColor = curElement.iRgbColorNumber;
-			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) iRgbColor = GetColor(COLORLAYER,layername);
+			if (lInBlock>0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK) iRgbColor = curElement.iRgbColorNumber;
+			else if (lInBlock>0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK)) iRgbColor = GetColor(COLORLAYER,layername);
 			else iRgbColor = curElement.iRgbColorNumber;
 			
 			iPlineflg = curElement.Data.Polyline.iPolylineflg;
@@ -1430,9 +1430,9 @@ namespace DXFImport
 
 			ArrayList mlineElementStyleList=new ArrayList() ;
 			mlinestylename = curElement.Data.MLine.strStylename;
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK)
                 iRgbColor = curElement.iRgbColorNumber;
-            else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK))
                 iRgbColor = GetColor(COLORLAYER, layername);
             else
                 iRgbColor = curElement.iRgbColorNumber;
@@ -1712,7 +1712,7 @@ namespace DXFImport
 			if(!imgPrvw.IsValidDrawingBlock(strBlockName)) return iRetCode;
 			// A non-zero element colour overrides the colour passed in. The preview draws the
 			// block at scale 1 and takes its block and table lists from this parser.
-			if(curElement.iColorNumber != 0) rgbcol = curElement.iRgbColorNumber;
+			if(curElement.iColorNumber != COLORBLOCK) rgbcol = curElement.iRgbColorNumber;
 			imgPrvw.curElement = curElement;
 			imgPrvw.listBlockNodes = listBlockNodes;
 			imgPrvw.listTableNodes = listTableNodes;
@@ -1735,8 +1735,8 @@ namespace DXFImport
 			float inStartAngle,inEndAngle,inRadius;
 			string strLinetype;
 			int iArcColor = 0;
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) iArcColor = curElement.iRgbColorNumber;
-            else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) iArcColor = GetColor(COLORLAYER, layername);
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK) iArcColor = curElement.iRgbColorNumber;
+            else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK)) iArcColor = GetColor(COLORLAYER, layername);
             else iArcColor = curElement.iRgbColorNumber;
             inCenterX = (float)curElement.Data.Arc.Center.dxValue;
 			inCenterY = (float)curElement.Data.Arc.Center.dyValue;
@@ -1844,7 +1844,7 @@ namespace DXFImport
 					}
 				}
 			}
-			else if(colnumber == 0)
+			else if(colnumber == COLORBLOCK)
 			{
 					// Colour 0 takes the colour of the first element of curBlock, which is the
 					// block header. This relies on curBlock having been set by the block code
@@ -1877,8 +1877,8 @@ namespace DXFImport
 			// dTextWidth carries the style width times the attribute X factor. dTextSlant is
 			// overwritten with the oblique angle and is not passed on to DrawString.
 			dTextSlant = curElement.Data.Attdef.dObliqueAngle;
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0) iRgbColor = curElement.iRgbColorNumber;
-            else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0)) iRgbColor = this.GetColor(COLORLAYER, layername);
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != COLORBLOCK) iRgbColor = curElement.iRgbColorNumber;
+            else if (lInBlock > 0 && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == COLORBLOCK)) iRgbColor = this.GetColor(COLORLAYER, layername);
             else iRgbColor = curElement.iRgbColorNumber;
             strTextString = curElement.Data.Attdef.strTagString;
 			layername = curElement.strLayerName;
