@@ -1596,7 +1596,7 @@ namespace DXFImport
             ArrayList xpoints = new ArrayList();
             ArrayList ypoints = new ArrayList();
             float vx, vy, vx2, vy2;
-            float ss, tt;
+            float arcstart, arcend;
             float cx, cy;
             float num, nenner;
 
@@ -1773,22 +1773,22 @@ namespace DXFImport
                             num = (vx - xdTemp) * (xeTemp * xeTemp + yeTemp * yeTemp - (xdTemp * xdTemp + ydTemp * ydTemp)) - (xeTemp - xdTemp) * (vx * vx + vy * vy - (xdTemp * xdTemp + ydTemp * ydTemp));
                             cy = num / (2f * nenner);
 
-                            float temparc = 0.0f;
-                            temparc = (float)System.Math.Pow(((cx - vx) * (cx - vx) + (cy - vy) * (cy - vy)), 0.5);
+                            float arcradius = 0.0f;
+                            arcradius = (float)System.Math.Pow(((cx - vx) * (cx - vx) + (cy - vy) * (cy - vy)), 0.5);
                             // Angles are measured from a horizontal ray out of the centre and
                             // negated to match the y-down drawing direction.
-                            ss = -CalculateAngle(xdTemp, ydTemp, cx, cy, cx + temparc, cy);
-                            tt = -CalculateAngle(xeTemp, yeTemp, cx, cy, cx + temparc, cy);
+                            arcstart = -CalculateAngle(xdTemp, ydTemp, cx, cy, cx + arcradius, cy);
+                            arcend = -CalculateAngle(xeTemp, yeTemp, cx, cy, cx + arcradius, cy);
 
                             // A negative bulge turns the other way, so the angles are swapped to
                             // keep the arc on the correct side.
                             if (curVertex.dAusbuchtung < 0)
                             {
-                                DrawArc(layername, cx + iOffSetX, cy + iOffSetY, temparc, tt, ss, elementscolor);
+                                DrawArc(layername, cx + iOffSetX, cy + iOffSetY, arcradius, arcend, arcstart, elementscolor);
                             }
                             else
                             {
-                                DrawArc(layername, cx + iOffSetX, cy + iOffSetY, temparc, ss, tt, elementscolor);
+                                DrawArc(layername, cx + iOffSetX, cy + iOffSetY, arcradius, arcstart, arcend, elementscolor);
                             }
 
                             //calculation of arc bounding box

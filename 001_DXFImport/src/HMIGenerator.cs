@@ -938,7 +938,7 @@ namespace DXFImport
 			foreach(DXFDataStructure.MTextValue entity in curElement.Data.MText.MTextValues)
 			{
 				icount = 0;
-				int OldElement = 0;
+				int iRunCount = 0;
 				strTextString = entity.strText;
 				// Characters collect in controlstring. Each backslash or brace first draws the
 				// text collected so far with the current attributes, then applies the code that
@@ -980,7 +980,7 @@ namespace DXFImport
 						// An index outside the table throws, and DrawObject swallows the
 						// exception, so the rest of the text is skipped.
 						iRgbColor = Color.FromArgb(c_table[iColorIndex].iRedno, c_table[iColorIndex].iGreenno, c_table[iColorIndex].iBlueno).ToArgb();
-						OldElement = OldElement + 1;
+						iRunCount = iRunCount + 1;
 						if(bPreview)
 						{
 							imgPrvw.DrawString(layername, inX + imgPrvw.iOffSetX, inY + imgPrvw.iOffSetY, (float)dTextWidth,(float)textheight, (float)textheight, iRgbColor, controlstring, (float)dRotAngle,strfontname);
@@ -1127,7 +1127,7 @@ namespace DXFImport
 						inY = inY - (float)(fPrevHeight/yScale) + (float)(fLineSpacing/yScale);
 					}
 					iRgbColor = Color.FromArgb(c_table[iColorIndex].iRedno, c_table[iColorIndex].iGreenno, c_table[iColorIndex].iBlueno).ToArgb();
-					OldElement = OldElement + 1;
+					iRunCount = iRunCount + 1;
 					if(bPreview)
 					{
 						imgPrvw.DrawString(layername, inX + imgPrvw.iOffSetX, inY + imgPrvw.iOffSetY, (float)dTextWidth,(float)textheight, (float)textheight, iRgbColor, controlstring, (float)dRotAngle,strfontname);
